@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+	public enum Direction
+	{
+
+		Reverse = -1,
+
+		Toggle,
+
+		Forward
+	}
+}

@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+	public enum DisableCondition
+	{
+
+		DisableAfterReverse = -1,
+
+		DoNotDisable,
+
+		DisableAfterForward
+	}
+}

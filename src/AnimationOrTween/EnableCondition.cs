@@ -1,0 +1,10 @@
+namespace AnimationOrTween
+{
+	public enum EnableCondition
+	{
+
+		DoNothing,
+
+		EnableThenPlay
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class BackMenuUI : MonoBehaviour {
+
+    public void OnClose() {
+        LTUIManager.instance.HidePanel("BackMainPanel");
+    }
+
+    /// <summary>
+    /// The round's coins are credited before the panels close and the menu scene loads.
+    /// </summary>
+    public void OnConfirm() {
+        AddReward();
+        LTUIManager.instance.HidePanel("GamePausePanel");
+        LTUIManager.instance.HidePanel("GameRunPanel");
+        LTUIManager.instance.HidePanel("BackMainPanel");
+        if (TutorialManager.instance.isTutorial)
+        {
+            LTUIManager.instance.GetPanel("TutorialPanel").SendMessage("Hide");
+        }
+        LTUIInterface.instance.GotoMenuScene(new LTUIInterface.OnMenuSceneLoaded(OnMenuLoaded));
+    }
+
+    void AddReward() {
+        // Item id 20 receives this round's coin total.
+        ItemManager.instance.AddItem(20, LTUIInterface.instance.GetPlayerSingleRoundCurrency(CurrencyType.Coin));
+    }
+
+    void OnMenuLoaded()
+    {
+        Debug.Log("PauseUI  :  OnMenuLoaded");
+        LTUIManager.instance.ShowPanel("MainPanel");
+    }
+}

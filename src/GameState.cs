@@ -1,0 +1,15 @@
+public enum GameState
+{
+
+	None,
+
+	Start,
+
+	Pause,
+
+	Running,
+
+	Die,
+
+	Resume
+}

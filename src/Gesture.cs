@@ -1,0 +1,13 @@
+public enum Gesture
+{
+
+	Left,
+
+	Right,
+
+	Click,
+
+	ShowTip,
+
+	None
+}

@@ -1,0 +1,13 @@
+public enum GroundType
+{
+
+	Normal,
+
+	IsLoading,
+
+	Rainbow,
+
+	Boss,
+
+	Tutorial
+}

@@ -1,0 +1,6 @@
+public interface IOpenTresureBox
+{
+	void SendCardToServer();
+
+	void GetItems(Item[] itemArr);
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public enum GameState
+{
+    Running,
+    End,
+    Pause,
+    Dead,
+    Respawn,
+    Rotate,
+    Tutorial,
+    Win
+}
+
+public enum GameMode
+{
+    NormalRun,
+    Rainbow,
+    Boss,
+    Loading
+}
+
+public enum SourceType
+{
+    Internet,
+    MyCoupon,
+    Friend
+}
+
+public enum MusicType
+{
+    StartGame,
+    Hurt,
+    Die,
+    Resurrect,
+    GiftBag,
+    EnterRainbow,
+    Upgrade,
+    UpgradeMax,
+    ScrollLeft,
+    ScrollRight
+}
+
+/// <summary>
+/// Static fields hold the current and previous game mode and state, so any script can read or set
+/// them without a reference to this component.
+/// </summary>
+public class Master : MonoBehaviour
+{
+    public static GameMode gameMode = GameMode.NormalRun;
+
+    public static GameMode preGameMode;
+
+    public static GameState preGameState = GameState.Pause;
+
+    public static GameState gameState;
+
+	public static bool showXiaobai;
+	public static bool showMonkey;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,23 @@
+public enum MusicType
+{
+
+	StartGame,
+
+	ScrollLeft,
+
+	ScrollRight,
+
+	Hurt,
+
+	GiftBag,
+
+	Resurrect,
+
+	Die,
+
+	Upgrade,
+
+	UpgradeMax,
+
+	EnterRainbow
+}

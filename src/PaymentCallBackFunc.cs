@@ -1,0 +1,1 @@
+public delegate void PaymentCallBackFunc(int result);

@@ -1,0 +1,9 @@
+public enum PowerUpItemType
+{
+
+	Dolphin = 1,
+
+	Shark,
+
+	None
+}

@@ -1,0 +1,11 @@
+public enum PropType
+{
+
+	Magnet = 1,
+
+	Shield,
+
+	StartRideShark,
+
+	DoubleCoin
+}

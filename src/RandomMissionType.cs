@@ -1,0 +1,15 @@
+public enum RandomMissionType
+{
+
+	None,
+
+	Xiaobai,
+
+	TresureBox,
+
+	CoinBag,
+
+	PropItem,
+
+	PlayerRank
+}

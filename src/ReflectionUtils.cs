@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has only an empty constructor.
+/// </summary>
+public class ReflectionUtils {
+    public ReflectionUtils()
+    {
+
+    }
+}

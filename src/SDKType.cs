@@ -1,0 +1,11 @@
+public enum SDKType
+{
+
+	None,
+
+	Qihoo,
+
+	Baidu,
+
+	WanDouJia
+}

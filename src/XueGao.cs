@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class XueGao : MonoBehaviour {
+
+	void OnTriggerEnter(Collider player) {
+		// Hidden first so the same pickup cannot fire twice.
+		gameObject.SetActiveRecursively (false);
+		//add bingganhe
+		if (LTUIManager.instance != null) {
+			// The 3 selects this food's award animation.
+			LTUIManager.instance.CallPanelFunction("GameRunPanel","PlayBingGanAni",3);
+		}
+		
+		if(MusicManager.instance!=null)
+		{
+			MusicManager.instance.PlayCoin();
+		}
+
+		if (LTUIManager.instance.GetPanel ("GameRunPanel") != null) {
+			LTUIManager.instance.GetPanel ("GameRunPanel").SendMessage ("ShowGold50", gameObject, SendMessageOptions.DontRequireReceiver);
+		}
+
+	}
+}

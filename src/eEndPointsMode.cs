@@ -1,0 +1,9 @@
+public enum eEndPointsMode
+{
+
+	AUTO,
+
+	AUTOCLOSED,
+
+	EXPLICIT
+}

@@ -1,0 +1,7 @@
+public enum eOrientationMode
+{
+
+	NODE,
+
+	TANGENT
+}

@@ -1,0 +1,7 @@
+public enum eWrapMode
+{
+
+	ONCE,
+
+	LOOP
+}

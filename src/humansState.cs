@@ -1,0 +1,11 @@
+public enum humansState
+{
+
+	CG,
+
+	Game,
+
+	Over,
+
+	RideShark
+}

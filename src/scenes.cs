@@ -1,0 +1,11 @@
+public enum scenes
+{
+
+	Scene01 = 1,
+
+	Scene02,
+
+	Scene03,
+
+	SceneSp
+}
