@@ -423,7 +423,7 @@ public class AssetManager : MonoBehaviour
 
     private int GetMaxSubID(int themeId)
     {
-        return 5;
+        return sceneMapNum[themeId - 1];
     }
 
     public GameObject GetLoadingRoad(int themeId)

@@ -219,6 +219,7 @@ public class GameRunUI : MonoBehaviour {
 		// cur is added to the round's coins; its value here is only the initial 0.
 		currentCoin.text = (cur+playerFlags.singleRoundCoin) + "";	
 		currentScore.text = (int)playerFlags.runScore + "";
+		currentDistance.text = _runDistance + "米";
 		currentDiamond.text = LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond).ToString();		
 		// The remaining distance is shown until the run passes the target, e.g. 1200 target at 900
 		// run shows "300米".

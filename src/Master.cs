@@ -1,44 +1,10 @@
 using UnityEngine;
 
-public enum GameState
-{
-    Running,
-    End,
-    Pause,
-    Dead,
-    Respawn,
-    Rotate,
-    Tutorial,
-    Win
-}
-
-public enum GameMode
-{
-    NormalRun,
-    Rainbow,
-    Boss,
-    Loading
-}
-
 public enum SourceType
 {
     Internet,
     MyCoupon,
     Friend
-}
-
-public enum MusicType
-{
-    StartGame,
-    Hurt,
-    Die,
-    Resurrect,
-    GiftBag,
-    EnterRainbow,
-    Upgrade,
-    UpgradeMax,
-    ScrollLeft,
-    ScrollRight
 }
 
 /// <summary>

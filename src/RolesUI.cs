@@ -254,14 +254,14 @@ public class RolesUI : MonoBehaviour {
 			payInfoObj.transform.Find("Info1/price").GetComponent<UILabel>().text = "30";
             payInfoObj.transform.Find("Info2/icon").GetComponent<UISprite>().spriteName = "sp_4";
 			// Shows owned / required, for example "12/50".
-			payInfoObj.transform.Find("Info2/price").GetComponent<UILabel>().text = ItemManager.instance.GetItemById(ItemID.PetCat).quantity + "/" + 50 ;
+			payInfoObj.transform.Find("Info2/price").GetComponent<UILabel>().text = ItemManager.instance.GetItemById(ItemID.Suipian4).quantity + "/" + 50 ;
             break;
 
             case 2:
             payInfoObj.transform.Find("Info1/icon").GetComponent<UISprite>().spriteName = "xr_zuanshi";
 			payInfoObj.transform.Find("Info1/price").GetComponent<UILabel>().text = "60";
             payInfoObj.transform.Find("Info2/icon").GetComponent<UISprite>().spriteName = "sp_5";
-			payInfoObj.transform.Find("Info2/price").GetComponent<UILabel>().text = ItemManager.instance.GetItemById(ItemID.PetSharkjunior).quantity + "/" + 80 ;
+			payInfoObj.transform.Find("Info2/price").GetComponent<UILabel>().text = ItemManager.instance.GetItemById(ItemID.Suipian5).quantity + "/" + 80 ;
             break;
 
             case 3:

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// AssetManager.groundsConfig: the ground settings asset; no member is read at run time.
+/// </summary>
+public class GroundsConfig : MonoBehaviour {
+}

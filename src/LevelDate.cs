@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One level of a role: the boat model.
+/// </summary>
+[System.Serializable]
+public class LevelDate
+{
+	public GameObject BoatMod;
+}

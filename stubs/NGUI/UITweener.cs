@@ -1,0 +1,73 @@
+// Stand-in for NGUI's UITweener: moves a value from 'from' to 'to' over game time (Time.deltaTime).
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+
+	public Style style = Style.Once;
+	public Method method = Method.Linear;
+	public float duration = 1f;
+	float factor;
+	float direction = 1f;
+
+	protected abstract void OnUpdate(float t);
+
+	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+	{
+		T comp = go.GetComponent<T>();
+		if (comp == null) comp = go.AddComponent<T>();
+		comp.duration = duration;
+		comp.style = Style.Once;
+		comp.factor = 0f;
+		comp.direction = 1f;
+		comp.enabled = true;
+		return comp;
+	}
+
+	protected void FinishIfInstant()
+	{
+		if (duration > 0f) return;
+		Sample(1f);
+		enabled = false;
+	}
+
+	void Update()
+	{
+		factor += (duration > 0f ? Time.deltaTime / duration : 1f) * direction;
+		if (style == Style.Loop && (factor > 1f || factor < 0f)) factor -= Mathf.Floor(factor);
+		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+		{
+			factor = factor > 1f ? 2f - factor : -factor;
+			direction = -direction;
+		}
+		else if (style == Style.Once && (direction > 0f ? factor >= 1f : factor <= 0f))
+		{
+			factor = Mathf.Clamp01(factor);
+			enabled = false;
+		}
+		Sample(factor);
+	}
+
+	void Sample(float f)
+	{
+		f = Mathf.Clamp01(f);
+		if (method == Method.EaseIn) f = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f));
+		else if (method == Method.EaseOut) f = Mathf.Sin(0.5f * Mathf.PI * f);
+		else if (method == Method.EaseInOut) f = f - Mathf.Sin(f * 2f * Mathf.PI) / (2f * Mathf.PI);
+		OnUpdate(f);
+	}
+
+	public void ResetToBeginning()
+	{
+		factor = direction < 0f ? 1f : 0f;
+		Sample(factor);
+	}
+
+	public void Play(bool forward = true)
+	{
+		direction = forward ? 1f : -1f;
+		enabled = true;
+	}
+}

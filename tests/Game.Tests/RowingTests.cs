@@ -1,0 +1,75 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 9: the boat rows down the roads, changes lane by swipe, counts distance, time and score; roads are laid and recycled.
+public class RowingTests
+{
+	static RowingBoatControl Boat { get { return RowingControl.instance.rowingBoatControl; } }
+
+	[Fact]
+	public void RowingCountsDistanceTimeAndScoreAtTheBoatsSpeed()
+	{
+		Host host = Runs.Start(1);
+		for (int second = 0; second < 20; second++)
+		{
+			float distance = Runs.Flags.runDistance, expected = 0;
+			for (int frame = 0; frame < 32; frame++)
+			{
+				expected += Boat.GetBoatSpeed() * Engine.FrameTime;
+				host.Wait(Engine.FrameTime);
+			}
+			Assert.InRange(Runs.Flags.runDistance - distance, expected - 0.2f, expected + 0.2f);
+		}
+		Assert.InRange(Runs.Flags.runTime, 20f, 20.2f);
+		Assert.InRange(Runs.Flags.runDistance, 20 * Boat.Speed_Move, 20 * (Boat.Speed_Move + 3));
+		Assert.Equal(Runs.Flags.runDistance, Runs.Flags.runScore, 2);
+		// the labels were set in the last frame, before that frame's stroke
+		float shown = Runs.Flags.runDistance - Boat.GetBoatSpeed() * Engine.FrameTime;
+		string screen = host.Do("show GameRunPanel");
+		Assert.Contains("Top/Distance/num: \"" + (int)shown + "米\"", screen);
+		Assert.Contains("Top/Score/num: \"" + (int)shown + "\"", screen);
+	}
+
+	[Fact]
+	public void SwipesMoveTheBoatOneLaneAndStopAtTheEdge()
+	{
+		Host host = Runs.Start(1);
+		int[] lanes = { -1, 0, 1, 1 };
+		string[] swipes = { "left", "right", "right", "right" };
+		for (int i = 0; i < swipes.Length; i++)
+		{
+			host.Do("swipe " + swipes[i]);
+			host.Wait(1);
+			Assert.Equal(lanes[i], Boat.PathId);
+			Assert.Equal(3f * lanes[i], Boat.Child.localPosition.x, 1);
+		}
+	}
+
+	// Roads in the pools and on the river, pooled obstacles and coins.
+	static int Pooled()
+	{
+		return AssetManager.instance.dicArrys.Sum(d => d.Values.Sum(l => l.Count)) + SpawnManager.instance.transform.childCount
+			+ AssetManager.instance.transform.Find("Coins").childCount;
+	}
+
+	[Fact]
+	public void RoadsAreLaidAheadRecycledAndThePoolStaysBounded()
+	{
+		Host host = Runs.Start(5);
+		for (int second = 0; second < 400; second++)
+		{
+			host.Wait(1);
+			MapNode[] laid = Object.FindObjectsOfType(typeof(MapNode)).Cast<MapNode>().Where(n => n.gameObject.activeInHierarchy).ToArray();
+			float boatZ = Boat.transform.position.z;
+			Assert.True(laid.Max(n => n.EndPoint.position.z) - boatZ >= GroundManager.instance.layAhead);
+			MapNode under = Boat.ScenesPointing.GetComponent<MapNode>();
+			Assert.InRange(boatZ, under.StartPoint.position.z, under.EndPoint.position.z);
+			Assert.InRange(laid.Length, 3, 6);
+			Assert.InRange(Pooled(), 100, 400);
+			if (second == 70) Assert.Contains("DistancePanel/label: \"1000米\"", host.Do("show GameRunPanel"));
+		}
+		Assert.True(Runs.Flags.beatBossCount >= 1);
+		Assert.NotEqual(scenes.Scene01, GroundManager.instance.SceneID);
+	}
+}
