@@ -29,6 +29,15 @@ public class Healthy : MonoBehaviour {
 	public void Resurrection() {
 		HealthyValue = LTUIInterface.instance.GetPlayerHealth();
 		LTUIManager.instance.CallPanelFunction("GameRunPanel", "OnPlayerHurt", HealthyValue);
+		RidersAnim(1);
+	}
+
+	//角色动画 (Animations.PlayAnimID): 1 划船, 21 被撞 (Beaten), 31 死亡 (Die)
+	void RidersAnim(int playAnimID) {
+		foreach (GameObject player in new GameObject[] { Player_01, Player_02, Player_03 }) {
+			Animations anim = player ? player.GetComponent<Animations>() : null;
+			if (anim) anim.PlayAnimID = playAnimID;
+		}
 	}
 
 	void OnTriggerEnter(Collider other) {
@@ -41,6 +50,7 @@ public class Healthy : MonoBehaviour {
 		}
 		HealthyValue--;
 		LTUIInterface.instance.OnPlayerHurt(HealthyValue);
+		RidersAnim(HealthyValue > 0 ? 21 : 31);
 		if (HealthyValue <= 0) {
 			Master.gameState = GameState.Die;
 			RowingControl.instance.IfDie = true;

@@ -89,13 +89,17 @@ public class ItemDropMgr : MonoBehaviour {
 			}
 		}
 		if (boxCount > 0 && canGetCard && Random.Range(0, 100) < cardRate) {
-			items[2] = NewItem(cards[Random.Range(0, cards.Length)], 1);
+			items[2] = DrawToyCard();
 			openBoxUI.SendCardToServer();
 		}
 		boxCount = 0;	//开过的宝箱不再开(从结算复活后再死只开新宝箱)
 		IOpenTresureBox ui = openBoxUI;
 		openBoxUI = null;
 		ui.GetItems(items);
+	}
+
+	public Item DrawToyCard() {
+		return NewItem(cards[Random.Range(0, cards.Length)], 1);
 	}
 
 	static int[] DrawAward() {

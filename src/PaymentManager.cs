@@ -8,9 +8,6 @@ public class PaymentManager : MonoBehaviour
 	public static PaymentManager instance;
 	public PaymentSdk paymentSdk = new PaymentSdk();
 
-	// 按ChargeID - 1排列的价格(元)，与LTUIInterface一致
-	private int[] chargeCash = { 6, 2, 3, 12, 12, 2, 6, 12, 30, 2, 4, 6, 6 };
-
 	void Awake()
 	{
 		instance = this;
@@ -32,7 +29,7 @@ public class PaymentManager : MonoBehaviour
 				LTUIInterface.instance.OnPaymentFailed(chargeId);
 			}
 		};
-		paymentSdk.pay((int)chargeId, chargeCash[(int)chargeId - 1], new Action<int>(callBack));
+		paymentSdk.pay((int)chargeId, new Action<int>(callBack));
 	}
 
 	// 今天的充值总额，换天从0开始

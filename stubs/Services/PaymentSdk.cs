@@ -15,7 +15,7 @@ public class PaymentSdk
 	public bool isMusic() { return Setting("GAME_MUSIC"); }
 
 	// The SDK's dialog answers on a later frame, through the game's callback.
-	public void pay(int chargeId, int cash, Action<int> callback)
+	public void pay(int chargeId, Action<int> callback)
 	{
 		Requests.Add(chargeId);
 		int result = answerPaid ? PAID : UNPAID;

@@ -62,6 +62,7 @@ namespace UnityEngine
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Texture mainTexture { get => textures.TryGetValue("_MainTex", out Texture t) ? t : null; set => SetTexture("_MainTex", value); }
 		public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
+		public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out Texture t) ? t : null;
 		internal override Object CloneAsset()
 		{
 			var m = (Material)base.CloneAsset();

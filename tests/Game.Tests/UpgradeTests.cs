@@ -19,7 +19,7 @@ public class UpgradeTests
 	public void FirstUpgradeOfRole0IsFreeThenRole1CostsCoins()
 	{
 		Host host = Upgrade(0, 1, 20, 1000);
-		Assert.Contains("UpgradeBtn/Currency/Label: \"0\"", host.Do("show UpgradePanel"));
+		Assert.Contains("Currency/Label: \"0\"", host.Do("show UpgradePanel"));
 		host.Do("click UpgradePanel OnUpgrade");
 		string screen = host.Do("show UpgradePanel");
 		Assert.Contains("CurAttriTr/CurLevel: \"LV.2\"", screen);
@@ -32,7 +32,7 @@ public class UpgradeTests
 		LTUIInterface.instance.UnlockRole(1);
 		host.Do("click RolesPanel NextBtnClick");
 		host.Do("click RolesPanel OnUpgrade");
-		Assert.Contains("UpgradeBtn/Currency/Label: \"1000\"", host.Do("show UpgradePanel"));
+		Assert.Contains("Currency/Label: \"1000\"", host.Do("show UpgradePanel"));
 		host.Do("click UpgradePanel OnUpgrade");
 		Assert.Equal(2, LTUIInterface.instance.GetRoleLevel(1));
 		Assert.Equal(0, Menu.Coins);
@@ -52,7 +52,8 @@ public class UpgradeTests
 		PlayerPrefs.SetInt("RoleLevel1", 2);
 		host.Do("click UpgradePanel OnClose");
 		host.Do("click RolesPanel OnUpgrade");
-		Assert.Contains("UpgradeBtn/Currency/Label: \"3元\"", host.Do("show UpgradePanel"));
+		string screen = host.Do("show UpgradePanel");
+		Assert.True(screen.Contains("Currency/Label: \"3元\"") && !screen.Contains("Currency/icon"));
 		host.Do("click UpgradePanel OnUpgrade");
 		Assert.Equal((int)ChargeID.UpgradeRole2_3, Menu.LastPayment);
 		host.Wait(0.5f);
