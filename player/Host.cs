@@ -135,11 +135,13 @@ public class Host
 		label.text = text;
 	}
 
-	// The screen: the panel's active, visible labels and sprites, by path below the panel.
+	// The screen: the panel's active, visible labels and sprites, by path below the panel; for another object, where it stands.
 	void Show(string panelName)
 	{
 		if (panelName == "GUI") { foreach (string line in Engine.GuiLines) Print(line); return; }
 		GameObject panel = Panel(panelName);
+		GameObject other = panel == null ? GameObject.Find(panelName) : null;
+		if (other != null) { Print(panelName + " at " + other.transform.localPosition); return; }
 		if (!Shown(panel)) { Print(panelName + " is not shown"); return; }
 		List(panel.transform, "");
 	}

@@ -21,11 +21,11 @@ public class ActivityTests
 		host.Do("click ActivityPanel ShowExchangeCodePanel");
 		host.Do("click InputCodeView OnSure");
 		Assert.Contains("请输入兑换码！", Menu.Tips());
-		Assert.True(Menu.Shown("InputCodeView"));
+		Assert.True(TestGame.Shown("InputCodeView"));
 
 		host.Do("type InputCodeView Input GIFT2014");
 		host.Do("click InputCodeView OnSure");
-		Assert.False(Menu.Shown("InputCodeView"));
+		Assert.False(TestGame.Shown("InputCodeView"));
 		Assert.Equal(new[] { 3, 3, 1, 500, 10 }, new[] { 1, 2, 3, 20, 21 }.Select(id => ItemManager.instance.GetItemById(id).quantity));
 		Assert.Contains("恭喜你获得吸铁石x3\n恭喜你获得金币x500\n恭喜你获得钻石x10\n恭喜你获得护盾x3\n恭喜你获得鲨鱼冲刺x1\n", Menu.Tips());
 	}

@@ -37,17 +37,17 @@ public class HitTests
 
 		// without diamonds: the buy tip, or the payment that is refused; the panel stays
 		host.Do("click ResurrectPanel OnResurrection");
-		Assert.True(Runs.Shown("BuyDiamondTipOnResurrection6Panel"));
+		Assert.True(TestGame.Shown("BuyDiamondTipOnResurrection6Panel"));
 		LTUIManager.instance.HidePanel("BuyDiamondTipOnResurrection6Panel", false);
 		AldeniaManager.instance.aldeniaSDK.chargePercent = 0;
 		host.Do("click ResurrectPanel OnResurrection");
 		host.Wait(1);
-		Assert.True(Runs.Shown("ResurrectPanel"));
+		Assert.True(TestGame.Shown("ResurrectPanel"));
 
 		ItemManager.instance.AddItem(ItemID.Diamond, 10);
 		host.Do("click ResurrectPanel OnResurrection");
 		Assert.Equal(0, LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond));
-		Assert.False(Runs.Shown("ResurrectPanel"));
+		Assert.False(TestGame.Shown("ResurrectPanel"));
 		Assert.Contains("Hearts/heart1: [xr_manxin]", host.Do("show GameRunPanel"));
 		host.Wait(1);
 		Assert.True(Runs.Flags.runDistance > distance);
@@ -72,7 +72,7 @@ public class HitTests
 		host.Do("click GameOverPanel OnRestart");
 		host.Wait(4);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.True(Runs.Shown("RolesPanel"));
+		Assert.True(TestGame.Shown("RolesPanel"));
 		Assert.Equal(coins + 3, LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin));
 	}
 
@@ -94,7 +94,7 @@ public class HitTests
 		host.Do("click GamePausePanel OnBackMenu");
 		host.Do("click BackMainPanel OnConfirm");
 		host.Wait(3);
-		Assert.True(Runs.Shown("MainPanel"));
+		Assert.True(TestGame.Shown("MainPanel"));
 		Assert.Equal(coins + 1, LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin));
 	}
 }
@@ -110,18 +110,12 @@ static class Runs
 		PlayerPrefs.SetInt("TutorialDone", 1);
 		PlayerPrefs.SetInt("RoleLevel0", level);
 		host.Do("click MainPanel OnStart");
-		Until(host, () => Shown("RolesPanel"), 10);
+		Until(host, () => TestGame.Shown("RolesPanel"), 10);
 		host.Do("click RolesPanel StartGame");
-		Until(host, () => Shown("SkipCGPanel"), 60);
+		Until(host, () => TestGame.Shown("SkipCGPanel"), 60);
 		host.Do("click SkipCGPanel SkipCG");
 		Assert.Equal(GameState.Running, Master.gameState);
 		return host;
-	}
-
-	public static bool Shown(string panel)
-	{
-		GameObject go = LTUIManager.instance.GetPanel(panel);
-		return go != null && go.activeInHierarchy;
 	}
 
 	public static void Until(Host host, Func<bool> done, float seconds)
@@ -149,6 +143,6 @@ static class Runs
 	public static void Die(Host host)
 	{
 		while (Healthy.instance.HealthyValue > 0) Hit(host);
-		Until(host, () => Shown("ResurrectPanel"), 3);
+		Until(host, () => TestGame.Shown("ResurrectPanel"), 3);
 	}
 }

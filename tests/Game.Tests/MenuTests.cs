@@ -10,8 +10,8 @@ public class MenuTests
 	public void StartReachesTheMenuWithBoatRoleAndMusic()
 	{
 		Host host = TestGame.Boot();
-		Assert.True(Menu.Shown("MainPanel"));
-		Assert.True(Menu.Shown("SevenDayReward"));
+		Assert.True(TestGame.Shown("MainPanel"));
+		Assert.True(TestGame.Shown("SevenDayReward"));
 		Assert.Same(LTUIManager.instance.GetPanel("SevenDayReward"), LTUIManager.instance.GetTopPanel());
 		Transform boat = GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.GetChild(0);
 		Assert.Equal("Boat_1(Clone)", boat.name);
@@ -43,13 +43,13 @@ public class MenuTests
 	{
 		Host host = TestGame.Boot();
 		host.Do("click SevenDayReward OnSure");
-		Assert.False(Menu.Shown("SevenDayReward"));
+		Assert.False(TestGame.Shown("SevenDayReward"));
 		Assert.Equal(100, Menu.Coins);
 		Assert.Contains("获得100金币", Menu.Tips());
 		Assert.Equal(DateTime.Now.Day + "_1_1", MD5Code.Decode(PlayerPrefs.GetString("loginDay")));
 
 		host.Boot();	// same day: claimed, not offered again; the coins are kept
-		Assert.False(Menu.Shown("SevenDayReward"));
+		Assert.False(TestGame.Shown("SevenDayReward"));
 		Assert.Equal(100, Menu.Coins);
 
 		PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.AddDays(-1).Day + "_1_1"));
@@ -68,12 +68,6 @@ static class Menu
 	public static int Coins { get { return LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin); } }
 	public static int Diamonds { get { return LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond); } }
 
-	public static bool Shown(string panel)
-	{
-		GameObject go = LTUIManager.instance.GetPanel(panel);
-		return go != null && go.activeInHierarchy;
-	}
-
 	public static string[] Tips()
 	{
 		return UnityEngine.Object.FindObjectsOfType(typeof(AlertItem)).Select(a => ((AlertItem)a).GetComponent<UILabel>().text).ToArray();
@@ -86,7 +80,7 @@ static class Menu
 		for (int i = 0; i < itemsAndCounts.Length; i += 2) ItemManager.instance.AddItem(itemsAndCounts[i], itemsAndCounts[i + 1]);
 		host.Do("click MainPanel OnStart");
 		host.Wait(1.5f);
-		Assert.True(Shown("RolesPanel"));
+		Assert.True(TestGame.Shown("RolesPanel"));
 		return host;
 	}
 

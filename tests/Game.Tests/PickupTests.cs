@@ -14,7 +14,7 @@ public class PickupTests
 		Host host = Menu.Roles(itemsAndCounts);
 		PlayerPrefs.SetInt("TutorialDone", 1);
 		host.Do("click RolesPanel StartGame");
-		Runs.Until(host, () => Runs.Shown("SkipCGPanel"), 60);
+		Runs.Until(host, () => TestGame.Shown("SkipCGPanel"), 60);
 		host.Do("click SkipCGPanel SkipCG");
 		return host;
 	}
@@ -37,7 +37,7 @@ public class PickupTests
 		Assert.Equal(MusicManager.instance.coin, LTUIManager.instance.audio.oneShots.Last());
 
 		host = Start((int)ItemID.DoubleCoin, 1);
-		Assert.False(Runs.Shown("UseGamePropsPanel"));
+		Assert.False(TestGame.Shown("UseGamePropsPanel"));
 		for (int i = 0; i < 3; i++) host.Do("trigger coin");
 		Assert.Contains("Top/Coin/num: \"6\"", host.Do("show GameRunPanel"));
 	}
@@ -132,14 +132,14 @@ public class PickupTests
 		Assert.True(Power.ShieldDurationPercent() > 0.95f);
 
 		host.Do("click GameRunPanel UseMagnet");
-		Assert.True(Runs.Shown("BuyDiamondAlertView"));
+		Assert.True(TestGame.Shown("BuyDiamondAlertView"));
 		Assert.Equal(GameState.Pause, Master.gameState);
 		Menu.Paid(() => { host.Do("click BuyDiamondAlertView OKButtonClick"); host.Wait(0.5f); });
 		Assert.Equal(GameState.Running, Master.gameState);
 		Assert.Equal(3, LTUIInterface.instance.GetPropNum(PropType.Magnet));
 		Assert.True(Power.MagnetDurationPercent() > 0.9f);
 
-		Assert.True(Runs.Shown("UseGamePropsPanel"));
+		Assert.True(TestGame.Shown("UseGamePropsPanel"));
 		host.Do("click UseGamePropsPanel OnBuyDoubleCoin");
 		Assert.Equal((int)ChargeID.DoubleCoin, Menu.LastPayment);
 		host.Wait(0.5f);

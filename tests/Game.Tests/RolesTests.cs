@@ -141,7 +141,7 @@ public class RolesTests
 		Assert.Equal(1000, Menu.Diamonds);
 		Assert.Equal(100000, Menu.Coins);
 		host.Do("click RolesPanel StartGame");
-		Assert.True(Menu.Shown("LockRoleAlertView"));
+		Assert.True(TestGame.Shown("LockRoleAlertView"));
 		Assert.Equal(1, Application.loadedLevel);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -24,11 +25,11 @@ public class RowingTests
 		Assert.InRange(Runs.Flags.runTime, 20f, 20.2f);
 		Assert.InRange(Runs.Flags.runDistance, 20 * Boat.Speed_Move, 20 * (Boat.Speed_Move + 3));
 		Assert.Equal(Runs.Flags.runDistance, Runs.Flags.runScore, 2);
-		// the labels were set in the last frame, before that frame's stroke
-		float shown = Runs.Flags.runDistance - Boat.GetBoatSpeed() * Engine.FrameTime;
+		// the labels were set in the last frame, before or after that frame's stroke
 		string screen = host.Do("show GameRunPanel");
-		Assert.Contains("Top/Distance/num: \"" + (int)shown + "米\"", screen);
-		Assert.Contains("Top/Score/num: \"" + (int)shown + "\"", screen);
+		int shown = int.Parse(Regex.Match(screen, "Top/Distance/num: \"(\\d+)米\"").Groups[1].Value);
+		Assert.InRange(shown, (int)(Runs.Flags.runDistance - Boat.GetBoatSpeed() * Engine.FrameTime), (int)Runs.Flags.runDistance);
+		Assert.Contains("Top/Score/num: \"" + shown + "\"", screen);
 	}
 
 	[Fact]

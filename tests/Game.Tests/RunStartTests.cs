@@ -12,12 +12,12 @@ public class RunStartTests
 	{
 		PlayerPrefs.SetInt("TutorialDone", 1);
 		host.Do("click MainPanel OnStart");
-		Runs.Until(host, () => Runs.Shown("RolesPanel"), 10);
+		Runs.Until(host, () => TestGame.Shown("RolesPanel"), 10);
 		host.Do("click RolesPanel StartGame");
 		List<int> progress = new List<int>();
 		for (string screen; (screen = host.Do("show LoadGameScenePanel")).Contains("Progress/label"); host.Wait(0.1f))
 			progress.Add(int.Parse(Regex.Match(screen, "Progress/label: \"([0-9]+)%\"").Groups[1].Value));
-		Assert.True(Runs.Shown("SkipCGPanel"));
+		Assert.True(TestGame.Shown("SkipCGPanel"));
 		Assert.Equal(GameState.Start, Master.gameState);
 		return progress;
 	}
@@ -25,8 +25,8 @@ public class RunStartTests
 	static void AssertRunStarted()
 	{
 		Assert.Equal(GameState.Running, Master.gameState);
-		Assert.True(Runs.Shown("GameRunPanel"));
-		Assert.False(Runs.Shown("SkipCGPanel"));
+		Assert.True(TestGame.Shown("GameRunPanel"));
+		Assert.False(TestGame.Shown("SkipCGPanel"));
 		AudioSource music = MusicManager.instance.audio;
 		Assert.True(music.isPlaying && music.clip == MusicManager.instance.BGM);
 	}

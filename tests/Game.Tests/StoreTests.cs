@@ -40,7 +40,7 @@ public class StoreTests
 		host.Do("click StorePanel OnBuy Buy5");
 		host.Wait(0.5f);
 		Assert.Equal(new[] { (int)ChargeID.Diamond20, (int)ChargeID.GiftBox, (int)ChargeID.DoubleCoin }, PaymentSdk.Requests.Skip(asked).ToArray());
-		Assert.True(Menu.Shown("BuyDiamondAlertView"));
+		Assert.True(TestGame.Shown("BuyDiamondAlertView"));
 		host.Do("click BuyDiamondAlertView OnClose");
 		Assert.Equal(0, Menu.Diamonds + Menu.Coins + Count(PropType.Magnet) + Count(PropType.Shield) + Count(PropType.DoubleCoin));
 		Assert.Equal(0, PaymentManager.instance.TotalCharge);
@@ -64,7 +64,7 @@ public class StoreTests
 			host.Wait(0.5f);
 			Assert.Equal(4, Count(PropType.Shield));
 			Assert.Equal(0, Menu.Diamonds);
-			Assert.False(Menu.Shown("BuyDiamondAlertView"));
+			Assert.False(TestGame.Shown("BuyDiamondAlertView"));
 
 			host.Do("click StorePanel OnBuy Buy13");
 			host.Wait(0.5f);

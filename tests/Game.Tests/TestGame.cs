@@ -23,4 +23,10 @@ static class TestGame
 		host.Boot();
 		return host;
 	}
+
+	public static bool Shown(string panel)
+	{
+		GameObject go = LTUIManager.instance.GetPanel(panel);
+		return go != null && go.activeInHierarchy;
+	}
 }

@@ -9,12 +9,12 @@ public class TutorialTests
 	static void StartRun(Host host)
 	{
 		host.Do("click MainPanel OnStart");
-		Runs.Until(host, () => Runs.Shown("RolesPanel"), 10);
+		Runs.Until(host, () => TestGame.Shown("RolesPanel"), 10);
 		// back from a run the menu may offer the locked fifth role; the next one is the first
 		if (!LTUIInterface.instance.IsRoleUnlock(LTUIManager.instance.GetPanel("RolesPanel").GetComponent<RolesUI>().curRoleId))
 			host.Do("click RolesPanel NextBtnClick");
 		host.Do("click RolesPanel StartGame");
-		Runs.Until(host, () => Runs.Shown("GameRunPanel") || Runs.Shown("SkipCGPanel"), 30);
+		Runs.Until(host, () => TestGame.Shown("GameRunPanel") || TestGame.Shown("SkipCGPanel"), 30);
 	}
 
 	[Fact]
@@ -23,7 +23,7 @@ public class TutorialTests
 		Host host = TestGame.Boot();
 		StartRun(host);
 		Assert.Null(LTUIManager.instance.GetPanel("SkipCGPanel"));
-		Assert.True(Runs.Shown("TutorialPanel"));
+		Assert.True(TestGame.Shown("TutorialPanel"));
 		Assert.Null(LTUIManager.instance.GetPanel("UseGamePropsPanel"));
 		Assert.StartsWith("Tutorial_1", RoadUnderBoat);
 		ItemManager.instance.AddItem(ItemID.Magnet, 1);
@@ -31,21 +31,21 @@ public class TutorialTests
 		Assert.Equal(1, LTUIInterface.instance.GetPropNum(PropType.Magnet));
 		Assert.Equal(0, PowerupManager.instance.MagnetDurationPercent());
 		Runs.Until(host, () => RoadUnderBoat.StartsWith("Tutorial_3"), 20);
-		Assert.True(Runs.Shown("TutorialPanel"));
+		Assert.True(TestGame.Shown("TutorialPanel"));
 		Assert.Equal(RandomMissionType.None, RandomMissionManager.instance.curMissionType);
 
 		Runs.Until(host, () => RoadUnderBoat.StartsWith("Road_1_"), 10);
-		Assert.False(Runs.Shown("TutorialPanel"));
+		Assert.False(TestGame.Shown("TutorialPanel"));
 		Assert.False(TutorialManager.instance.isTutorial);
 		host.Do("click GameRunPanel OnPause");
 		host.Do("click GamePausePanel OnBackMenu");
 		host.Do("click BackMainPanel OnConfirm");
-		Runs.Until(host, () => Runs.Shown("MainPanel"), 10);
+		Runs.Until(host, () => TestGame.Shown("MainPanel"), 10);
 
 		StartRun(host);
 		Assert.False(TutorialManager.instance.isTutorial);
 		host.Do("click SkipCGPanel SkipCG");
 		Assert.StartsWith("Road_1_", RoadUnderBoat);
-		Assert.False(Runs.Shown("TutorialPanel"));
+		Assert.False(TestGame.Shown("TutorialPanel"));
 	}
 }

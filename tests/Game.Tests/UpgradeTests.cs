@@ -11,7 +11,7 @@ public class UpgradeTests
 		if (!LTUIInterface.instance.IsRoleUnlock(role)) LTUIInterface.instance.UnlockRole(role);
 		for (int i = 0; i < role; i++) host.Do("click RolesPanel NextBtnClick");
 		host.Do("click RolesPanel OnUpgrade");
-		Assert.True(Menu.Shown("UpgradePanel"));
+		Assert.True(TestGame.Shown("UpgradePanel"));
 		return host;
 	}
 
@@ -105,7 +105,7 @@ public class UpgradeTests
 			host.Wait(0.5f);
 		});
 		Assert.Equal(5, LTUIInterface.instance.GetRoleLevel(1));
-		Assert.False(Menu.Shown("OneKeyFullLevelPanel"));
+		Assert.False(TestGame.Shown("OneKeyFullLevelPanel"));
 		Assert.Contains("Stamp: [sj_manji]", host.Do("show UpgradePanel"));
 	}
 }
