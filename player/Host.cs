@@ -3,13 +3,12 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
 public class Host
 {
-	const string Usage = "usage: click <Panel> <handler> [arg] | key <KeyCode> | swipe left|right | trigger <object> | type <Panel> <object> <text> | wait <seconds> | show <Panel>|GUI | quit";
+	const string Usage = "usage: click <Panel> <button> | key <KeyCode> | swipe left|right | trigger <object> | type <Panel> <object> <text> | wait <seconds> | show <Panel>|GUI | quit";
 	public bool Quiet;
 	readonly TextWriter output;
 	StringBuilder printed = new StringBuilder();
@@ -38,7 +37,7 @@ public class Host
 		float seconds;
 		switch (a.Length > 0 ? a[0] : "")
 		{
-			case "click" when a.Length >= 3: Click(a[1], a[2], a.Length > 3 ? a[3] : null); break;
+			case "click" when a.Length == 3: Click(a[1], a[2]); break;
 			case "key" when a.Length == 2: Key(a[1]); break;
 			case "swipe" when a.Length == 2 && (a[1] == "left" || a[1] == "right"): Swipe(a[1] == "left" ? -1 : 1); break;
 			case "trigger" when a.Length == 2: Trigger(a[1]); break;
@@ -72,20 +71,30 @@ public class Host
 		return null;
 	}
 
-	// What an NGUI button on the panel delivers: the handler, with the button object, a number or a text.
-	void Click(string panelName, string handler, string arg)
+	// A touch on a button of the shown panel: NGUI sends the button OnClick, and its UIButtonMessage delivers what it is wired to.
+	void Click(string panelName, string buttonName)
 	{
 		GameObject panel = Panel(panelName);
 		if (!Shown(panel)) { Print(panelName + " is not shown"); return; }
-		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		if (!panel.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethods(flags).Any(m => m.Name == handler)))
-		{ Print(panelName + " has no handler " + handler); return; }
-		Transform button = arg == null ? null : Descendant(panel.transform, arg);
-		int number;
-		if (arg == null) panel.SendMessage(handler);
-		else if (button == null) { if (int.TryParse(arg, out number)) panel.SendMessage(handler, number); else panel.SendMessage(handler, arg); }
-		else if (button.GetComponent<UIButton>() != null && !button.GetComponent<UIButton>().isEnabled) Print(arg + " is disabled");
-		else panel.SendMessage(handler, button.gameObject);
+		Transform button = Button(panel.transform, buttonName, "");
+		if (button == null) { Print(buttonName + " is not a button of " + panelName); return; }
+		if (button.GetComponent<UIButton>() != null && !button.GetComponent<UIButton>().isEnabled) { Print(buttonName + " is disabled"); return; }
+		button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// An active button below t, by its name or its path below the panel (as show lists it).
+	static Transform Button(Transform t, string name, string path)
+	{
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Transform child = t.GetChild(i);
+			if (!child.gameObject.activeSelf) continue;
+			string childPath = path + child.name;
+			if ((child.name == name || childPath == name) && child.GetComponent<UIButtonMessage>() != null) return child;
+			Transform found = Button(child, name, childPath + "/");
+			if (found != null) return found;
+		}
+		return null;
 	}
 
 	void Key(string name)

@@ -16,15 +16,15 @@ public class ActivityTests
 	public void ExchangeCodeGivesItsItemsWithATip()
 	{
 		Host host = TestGame.Boot();
-		host.Do("click MainPanel OnActivity");
+		host.Do("click MainPanel ActivityBtn");
 		Assert.Contains("Uid: \"游戏ID:******\"", host.Do("show ActivityPanel"));
-		host.Do("click ActivityPanel ShowExchangeCodePanel");
-		host.Do("click InputCodeView OnSure");
+		host.Do("click ActivityPanel CodeBtn");
+		host.Do("click InputCodeView SureBtn");
 		Assert.Contains("请输入兑换码！", Menu.Tips());
 		Assert.True(TestGame.Shown("InputCodeView"));
 
 		host.Do("type InputCodeView Input GIFT2014");
-		host.Do("click InputCodeView OnSure");
+		host.Do("click InputCodeView SureBtn");
 		Assert.False(TestGame.Shown("InputCodeView"));
 		Assert.Equal(new[] { 3, 3, 1, 500, 10 }, new[] { 1, 2, 3, 20, 21 }.Select(id => ItemManager.instance.GetItemById(id).quantity));
 		Assert.Contains("恭喜你获得吸铁石x3\n恭喜你获得金币x500\n恭喜你获得钻石x10\n恭喜你获得护盾x3\n恭喜你获得鲨鱼冲刺x1\n", Menu.Tips());
@@ -36,23 +36,23 @@ public class ActivityTests
 		Host host = TestGame.Boot();
 		ItemManager.instance.AddItem(ItemID.Suipian1, 9);
 		ItemManager.instance.AddItem(ItemID.Suipian4, 50);
-		host.Do("click MainPanel OnActivity");
-		host.Do("click ActivityPanel ShowExchangeCenter");
-		host.Do("click ExchangePanel OnClickButton Button1");
+		host.Do("click MainPanel ActivityBtn");
+		host.Do("click ActivityPanel ExchangeBtn");
+		host.Do("click ExchangePanel Button1");
 		Assert.Contains("吸铁石碎片不足!", Menu.Tips());
 		Assert.Equal(0, LTUIInterface.instance.GetPropNum(PropType.Magnet));
 
 		ItemManager.instance.AddItem(ItemID.Suipian1, 1);
-		host.Do("click ExchangePanel OnClickButton Button1");
+		host.Do("click ExchangePanel Button1");
 		Assert.Equal(1, LTUIInterface.instance.GetPropNum(PropType.Magnet));
 		Assert.Equal(0, ItemManager.instance.GetItemById(ItemID.Suipian1).quantity);
 		Assert.Contains("ScrollView/Item1/Text/numLabel: \"0/10\"", host.Do("show ExchangePanel"));
 
-		host.Do("click ExchangePanel OnClickButton Button4");
+		host.Do("click ExchangePanel Button4");
 		Assert.True(LTUIInterface.instance.IsRoleUnlock(1));
-		host.Do("click ExchangePanel OnClose");
-		host.Do("click ActivityPanel ShowExchangeCenter");
-		Assert.Contains("is disabled", host.Do("click ExchangePanel OnClickButton Button4"));
+		host.Do("click ExchangePanel CloseBtn");
+		host.Do("click ActivityPanel ExchangeBtn");
+		Assert.Contains("is disabled", host.Do("click ExchangePanel Button4"));
 	}
 
 	[Fact]
@@ -80,18 +80,18 @@ public class ActivityTests
 			Assert.Contains("com.aldenia.gamecenter.sdk.offline.api.SdkAPI.getLogInitT(onGotInitLog)", Engine.JavaCalls);
 			GameObject.Find("AldeniaManager").SendMessage("onGotInitLog", "{'status':1,'data':[1,0,1,1,1]}");	// the SDK's answer
 			ItemManager.instance.AddItem(21, 40);
-			host.Do("click MainPanel OnStore");
-			host.Do("click StorePanel OnBuy Buy1");
+			host.Do("click MainPanel StoreBtn");
+			host.Do("click StorePanel Buy1");
 			Assert.Contains("com.aldenia.sdk360.sdk.QhAPI.buy(吸铁石, 4, 钻石, 20)", Engine.JavaCalls);
 			Assert.DoesNotContain(Engine.JavaCalls, c => c.Contains("addRechargeLogT"));
 
 			GameObject.Find("AldeniaManager").SendMessage("onGotInitLog", "{'status':1,'data':[1,1,1,1,1]}");
-			host.Do("click StorePanel OnBuy Buy1");
+			host.Do("click StorePanel Buy1");
 			Assert.Contains("com.aldenia.gamecenter.sdk.offline.api.SdkAPI.addRechargeLogT({\"logid\":\"2\",\"itemId\":\"1\",\"distance\":\"0\",\"diamondNum\":\"0\",\"cardNum\":\"0\"}, )", Engine.JavaCalls);
 
 			Menu.Paid(() =>
 			{
-				host.Do("click StorePanel OnBuy Buy7");
+				host.Do("click StorePanel Buy7");
 				host.Wait(0.5f);
 			});
 			Assert.Contains("com.aldenia.gamecenter.sdk.offline.api.SdkAPI.addRechargeLogT({\"logid\":\"3\",\"chargeId\":\"7\",\"distance\":\"0\",\"cardNum\":\"0\",\"money\":\"6\"}, )", Engine.JavaCalls);

@@ -55,7 +55,7 @@ public class GameOverTests
 		ItemDropMgr.AddBox();
 		Runs.Die(host);
 		Dictionary<string, int> before = ItemManager.instance.ItemDic.Values.ToDictionary(it => it.itemId, it => it.quantity);
-		host.Do("click ResurrectPanel OnClose");
+		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
 		string panel = host.Do("show GameOverPanel");
 		Assert.Contains("Boxes: \"1\"", panel);
@@ -70,19 +70,19 @@ public class GameOverTests
 	{
 		Host host = Runs.Start(2);
 		Runs.Die(host);
-		host.Do("click ResurrectPanel OnClose");
+		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
 		Assert.Matches("Continue/Label: \"[0-9]+米后获得卡片,\"", host.Do("show GameOverPanel"));
 		int promised = Runs.Flags.acquiredToyCardDistance;
 		ItemManager.instance.AddItem(ItemID.Diamond, 10);
-		host.Do("click GameOverPanel OnResurrection");
+		host.Do("click GameOverPanel ResurrectBtn");
 		Runs.Until(host, () => Runs.Flags.acquiredToyCard != null, 80);
 		Assert.True(Runs.Flags.runDistance >= promised);
 		Item card = Runs.Flags.acquiredToyCard;
 		Assert.Contains("ToyCard: [sp_kapian" + (int.Parse(card.itemId) - 200) + "]", host.Do("show GameRunPanel"));
 
 		Runs.Die(host);
-		host.Do("click ResurrectPanel OnClose");
+		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
 		Assert.Contains("Awards/Label2: \"" + card.itemName + "x1\"", host.Do("show GameOverPanel"));
 		Assert.Equal(1, ItemManager.instance.GetCardTotalNum());

@@ -16,7 +16,7 @@ public class HitTests
 		Assert.Equal(hurt + 1, Runs.Played(MusicManager.instance.audio, MusicManager.instance.hurt));
 
 		ItemManager.instance.AddItem(ItemID.Shield, 1);
-		host.Do("click GameRunPanel UseShield");
+		host.Do("click GameRunPanel Shield");
 		Runs.Hit(host);
 		Assert.Contains("Hearts/heart2: [xr_manxin]", host.Do("show GameRunPanel"));
 		Assert.Equal(GameState.Running, Master.gameState);
@@ -36,16 +36,16 @@ public class HitTests
 		Assert.Contains("Mission/Info/Target: [sw_xb]", panel);
 
 		// without diamonds: the buy tip, or the payment that is refused; the panel stays
-		host.Do("click ResurrectPanel OnResurrection");
+		host.Do("click ResurrectPanel ResurrectBtn");
 		Assert.True(TestGame.Shown("BuyDiamondTipOnResurrection6Panel"));
 		LTUIManager.instance.HidePanel("BuyDiamondTipOnResurrection6Panel", false);
 		AldeniaManager.instance.aldeniaSDK.chargePercent = 0;
-		host.Do("click ResurrectPanel OnResurrection");
+		host.Do("click ResurrectPanel ResurrectBtn");
 		host.Wait(1);
 		Assert.True(TestGame.Shown("ResurrectPanel"));
 
 		ItemManager.instance.AddItem(ItemID.Diamond, 10);
-		host.Do("click ResurrectPanel OnResurrection");
+		host.Do("click ResurrectPanel ResurrectBtn");
 		Assert.Equal(0, LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond));
 		Assert.False(TestGame.Shown("ResurrectPanel"));
 		Assert.Contains("Hearts/heart1: [xr_manxin]", host.Do("show GameRunPanel"));
@@ -62,14 +62,14 @@ public class HitTests
 		host.Do("trigger coin");
 		int coins = LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin);
 		Runs.Die(host);
-		host.Do("click ResurrectPanel OnClose");
+		host.Do("click ResurrectPanel CloseBtn");
 		string panel = host.Do("show GameOverPanel");
 		Assert.Contains("Coin: \"3\"", panel);
 		Assert.Contains("Boxes: \"0\"", panel);
 		Assert.Contains("Score: \"" + LTUIInterface.instance.GetPlayerRunScoreWithAdd() + "\"", panel);
 		Assert.Matches("Time: \"00:00:[0-9]{2}\"", panel);
 
-		host.Do("click GameOverPanel OnRestart");
+		host.Do("click GameOverPanel RestartBtn");
 		host.Wait(4);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(TestGame.Shown("RolesPanel"));
@@ -81,18 +81,18 @@ public class HitTests
 	{
 		Host host = Runs.Start(3);
 		host.Do("trigger coin");
-		host.Do("click GameRunPanel OnPause");
+		host.Do("click GameRunPanel PauseBtn");
 		float distance = Runs.Flags.runDistance;
 		host.Wait(2);
 		Assert.Equal(distance, Runs.Flags.runDistance);
-		host.Do("click GamePausePanel OnResume");
+		host.Do("click GamePausePanel ResumeBtn");
 		host.Wait(1);
 		Assert.True(Runs.Flags.runDistance > distance);
 
 		int coins = LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin);
-		host.Do("click GameRunPanel OnPause");
-		host.Do("click GamePausePanel OnBackMenu");
-		host.Do("click BackMainPanel OnConfirm");
+		host.Do("click GameRunPanel PauseBtn");
+		host.Do("click GamePausePanel BackMenuBtn");
+		host.Do("click BackMainPanel ConfirmBtn");
 		host.Wait(3);
 		Assert.True(TestGame.Shown("MainPanel"));
 		Assert.Equal(coins + 1, LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Coin));
@@ -109,11 +109,11 @@ static class Runs
 		Host host = TestGame.Boot();
 		PlayerPrefs.SetInt("TutorialDone", 1);
 		PlayerPrefs.SetInt("RoleLevel0", level);
-		host.Do("click MainPanel OnStart");
+		host.Do("click MainPanel StartBtn");
 		Until(host, () => TestGame.Shown("RolesPanel"), 10);
-		host.Do("click RolesPanel StartGame");
+		host.Do("click RolesPanel GoBtn");
 		Until(host, () => TestGame.Shown("SkipCGPanel"), 60);
-		host.Do("click SkipCGPanel SkipCG");
+		host.Do("click SkipCGPanel SkipBtn");
 		Assert.Equal(GameState.Running, Master.gameState);
 		return host;
 	}

@@ -19,22 +19,22 @@ public class MenuTests
 		AudioSource music = MusicManager.instance.audio;
 		Assert.True(music.isPlaying && music.clip == MusicManager.instance.MenuBGM && music.volume == 1);
 
-		host.Do("click MainPanel OnMusic");
+		host.Do("click MainPanel MusicBtn");
 		Assert.True(LTUIInterface.instance.IsMute && music.volume == 0);
 		host.Boot();
 		Assert.Equal(0, MusicManager.instance.audio.volume);
-		host.Do("click MainPanel OnMusic");
+		host.Do("click MainPanel MusicBtn");
 		Assert.False(LTUIInterface.instance.IsMute);
 		Assert.True(MusicManager.instance.audio.isPlaying && MusicManager.instance.audio.volume == 1);
 
-		host.Do("click MainPanel OnHelp");
+		host.Do("click MainPanel HelpBtn");
 		Assert.Contains("游戏帮助", host.Do("show HelpPanel"));
-		host.Do("click HelpPanel OnClose");
+		host.Do("click HelpPanel CloseBtn");
 		AldeniaManager.instance.aldeniaSDK.chanelId = "3000000";
-		host.Do("click MainPanel OnAbout");
+		host.Do("click MainPanel AboutBtn");
 		Assert.Contains("Other: \"免责声明:", host.Do("show AboutPanel"));
-		host.Do("click MainPanel OnExit");
-		host.Do("click ExitGamePanel OnSure");
+		host.Do("click MainPanel ExitBtn");
+		host.Do("click ExitGamePanel SureBtn");
 		Assert.True(Engine.QuitRequested);
 	}
 
@@ -42,7 +42,7 @@ public class MenuTests
 	public void DailyRewardGives100ThenNextDay200()
 	{
 		Host host = TestGame.Boot();
-		host.Do("click SevenDayReward OnSure");
+		host.Do("click SevenDayReward OkBtn");
 		Assert.False(TestGame.Shown("SevenDayReward"));
 		Assert.Equal(100, Menu.Coins);
 		Assert.Contains("获得100金币", Menu.Tips());
@@ -54,9 +54,9 @@ public class MenuTests
 
 		PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.AddDays(-1).Day + "_1_1"));
 		host.Boot();
-		host.Do("click SevenDayReward OnSure");
+		host.Do("click SevenDayReward OkBtn");
 		Assert.Equal(300, Menu.Coins);
-		host.Do("click MainPanel OnStart");
+		host.Do("click MainPanel StartBtn");
 		host.Wait(1.5f);
 		Assert.Contains("Coin/num: \"300\"", host.Do("show RolesPanel"));
 	}
@@ -78,7 +78,7 @@ static class Menu
 	{
 		Host host = TestGame.Boot();
 		for (int i = 0; i < itemsAndCounts.Length; i += 2) ItemManager.instance.AddItem(itemsAndCounts[i], itemsAndCounts[i + 1]);
-		host.Do("click MainPanel OnStart");
+		host.Do("click MainPanel StartBtn");
 		host.Wait(1.5f);
 		Assert.True(TestGame.Shown("RolesPanel"));
 		return host;

@@ -13,9 +13,9 @@ public class PickupTests
 	{
 		Host host = Menu.Roles(itemsAndCounts);
 		PlayerPrefs.SetInt("TutorialDone", 1);
-		host.Do("click RolesPanel StartGame");
+		host.Do("click RolesPanel GoBtn");
 		Runs.Until(host, () => TestGame.Shown("SkipCGPanel"), 60);
-		host.Do("click SkipCGPanel SkipCG");
+		host.Do("click SkipCGPanel SkipBtn");
 		return host;
 	}
 
@@ -69,7 +69,7 @@ public class PickupTests
 	public void MagnetFromStockDrawsCoinsUntilItRunsOut()
 	{
 		Host host = Start((int)ItemID.Magnet, 1);
-		host.Do("click GameRunPanel UseMagnet");
+		host.Do("click GameRunPanel Magnet");
 		Assert.Contains("Props/Magnet/num: \"0\"", host.Do("show GameRunPanel"));
 		Assert.True(Power.MagnetDurationPercent() > 0.95f);
 		host.Wait(9);
@@ -103,16 +103,16 @@ public class PickupTests
 	public void PowerUpsRunOutInTheirTimeButNotWhilePaused()
 	{
 		Host host = Start((int)ItemID.Magnet, 1, (int)ItemID.Shield, 1, (int)ItemID.RideShard, 1);
-		host.Do("click GameRunPanel UseMagnet");
-		host.Do("click GameRunPanel UseShield");
-		host.Do("click GameRunPanel UseRideShark");
+		host.Do("click GameRunPanel Magnet");
+		host.Do("click GameRunPanel Shield");
+		host.Do("click GameRunPanel RideShark");
 		host.Wait(3);
 		Assert.Equal(0.5f, Power.RideSharkDurationPercent(), 1);
-		host.Do("click GameRunPanel OnPause");
+		host.Do("click GameRunPanel PauseBtn");
 		host.Wait(5);
 		Assert.Equal(0.7f, Power.MagnetDurationPercent(), 1);
 		Assert.Equal(0.7f, Power.ShieldDurationPercent(), 1);
-		host.Do("click GamePausePanel OnResume");
+		host.Do("click GamePausePanel ResumeBtn");
 		host.Wait(3.2f);
 		Assert.Equal(0, Power.RideSharkDurationPercent());
 		Assert.Equal(humansState.Game, RowingControl.instance.healthy.Anim_01.HumansState);
@@ -126,21 +126,21 @@ public class PickupTests
 	public void BuyingAPropWithoutStockTakesDiamondsOrPromptsAndPauses()
 	{
 		Host host = Start((int)ItemID.Diamond, 20);
-		host.Do("click GameRunPanel UseShield");
+		host.Do("click GameRunPanel Shield");
 		Assert.Equal(0, Menu.Diamonds);
 		Assert.Equal(3, LTUIInterface.instance.GetPropNum(PropType.Shield));
 		Assert.True(Power.ShieldDurationPercent() > 0.95f);
 
-		host.Do("click GameRunPanel UseMagnet");
+		host.Do("click GameRunPanel Magnet");
 		Assert.True(TestGame.Shown("BuyDiamondAlertView"));
 		Assert.Equal(GameState.Pause, Master.gameState);
-		Menu.Paid(() => { host.Do("click BuyDiamondAlertView OKButtonClick"); host.Wait(0.5f); });
+		Menu.Paid(() => { host.Do("click BuyDiamondAlertView OkBtn"); host.Wait(0.5f); });
 		Assert.Equal(GameState.Running, Master.gameState);
 		Assert.Equal(3, LTUIInterface.instance.GetPropNum(PropType.Magnet));
 		Assert.True(Power.MagnetDurationPercent() > 0.9f);
 
 		Assert.True(TestGame.Shown("UseGamePropsPanel"));
-		host.Do("click UseGamePropsPanel OnBuyDoubleCoin");
+		host.Do("click UseGamePropsPanel DoubleCoinBtn");
 		Assert.Equal((int)ChargeID.DoubleCoin, Menu.LastPayment);
 		host.Wait(0.5f);
 		Assert.Equal(GameState.Running, Master.gameState);

@@ -11,9 +11,9 @@ public class RunStartTests
 	static List<int> StartToIntro(Host host)
 	{
 		PlayerPrefs.SetInt("TutorialDone", 1);
-		host.Do("click MainPanel OnStart");
+		host.Do("click MainPanel StartBtn");
 		Runs.Until(host, () => TestGame.Shown("RolesPanel"), 10);
-		host.Do("click RolesPanel StartGame");
+		host.Do("click RolesPanel GoBtn");
 		List<int> progress = new List<int>();
 		for (string screen; (screen = host.Do("show LoadGameScenePanel")).Contains("Progress/label"); host.Wait(0.1f))
 			progress.Add(int.Parse(Regex.Match(screen, "Progress/label: \"([0-9]+)%\"").Groups[1].Value));
@@ -44,7 +44,7 @@ public class RunStartTests
 		Assert.Equal("Player0(Clone)", ship.Player.name);
 		Assert.Same(ship.Boat.transform.Find("pos1"), ship.Player.transform.parent.parent);
 		Assert.Null(ship.Player2);
-		host.Do("click SkipCGPanel SkipCG");
+		host.Do("click SkipCGPanel SkipBtn");
 		AssertRunStarted();
 	}
 

@@ -83,7 +83,7 @@ public class SceneComponentTests
 		Runs.Die(host);
 		Assert.True(rider.animation.IsPlaying("Die"));
 		ItemManager.instance.AddItem(ItemID.Diamond, 10);
-		host.Do("click ResurrectPanel OnResurrection");
+		host.Do("click ResurrectPanel ResurrectBtn");
 		Assert.True(rider.animation.IsPlaying("Row"));
 	}
 }
