@@ -60,10 +60,6 @@ public class GroundManager : MonoBehaviour {
 
 	void Check()
 	{
-		if (assetManager.isLoading)
-		{
-			SleepPool();
-		}
 		while (roads.Count > 1 && Past(roads[0].EndPoint) > keepBehind)
 		{
 			StartCoroutine(Recycle(roads[0].gameObject));
@@ -94,32 +90,17 @@ public class GroundManager : MonoBehaviour {
 
 	void LayNext()
 	{
-		SleepPool();
 		GameObject road = NextRoad();
+		road.SetActive(true);
 		MapNode node = road.GetComponent<MapNode>();
 		MapNode last = roads.Count > 0 ? roads[roads.Count - 1] : null;
-		// 池里的路可能还醒着; 先关再开, DriverProp 在铺好的位置上醒来
-		road.SetActive(false);
 		road.transform.rotation = last != null ? last.transform.rotation : transform.rotation;
 		road.transform.position = last != null ? last.EndPoint.position : transform.position;
 		road.transform.position += road.transform.position - node.StartPoint.position;
-		road.SetActive(true);
 		foreach (GoldSpawn spawn in road.GetComponentsInChildren<GoldSpawn>()) spawn.CreateCoin();
 		foreach (ObjectSpawn spawn in road.GetComponentsInChildren<ObjectSpawn>()) spawn.CreateObject();
 		foreach (MoveObjectSpawn spawn in road.GetComponentsInChildren<MoveObjectSpawn>()) spawn.CreateObject();
 		roads.Add(node);
-	}
-
-	// 刚加载进池的路还醒着; 池里的路都关掉, 铺上时再打开
-	void SleepPool()
-	{
-		foreach (Dictionary<string, List<GameObject>> roadDic in assetManager.dicArrys)
-		{
-			foreach (List<GameObject> roadList in roadDic.Values)
-			{
-				foreach (GameObject pooled in roadList) pooled.SetActive(false);
-			}
-		}
 	}
 
 	GameObject NextRoad()

@@ -74,9 +74,10 @@ public class RowingBoatControl : MonoBehaviour {
 		{
 			RandomMissionManager.instance.UpdateDistance(playerFlags.runDistance);
 		}
-		// 结算时许诺的距离到了: 得到一张玩具卡片, 下次结算放进卡片位
+		// 结算时许诺的距离到了: 得到一张玩具卡片, 下次结算放进卡片位; 一次许诺只给一张
 		if (playerFlags.acquiredToyCardDistance > 0 && playerFlags.acquiredToyCard == null && playerFlags.runDistance >= playerFlags.acquiredToyCardDistance)
 		{
+			playerFlags.acquiredToyCardDistance = 0;
 			playerFlags.acquiredToyCard = ItemDropMgr.instance.DrawToyCard();
 			GameRunUI.instance.PlayToyCardAni(int.Parse(playerFlags.acquiredToyCard.itemId) - 200);
 		}

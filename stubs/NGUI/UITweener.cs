@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UITweener: moves a value from 'from' to 'to' over game time (Time.deltaTime).
+// Stand-in for NGUI's UITweener: moves a value from 'from' to 'to' over game time (Time.deltaTime), after 'delay' seconds;
+// when a one-way tween ends it sends callWhenFinished to the eventReceiver.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -9,6 +10,10 @@ public abstract class UITweener : MonoBehaviour
 	public Style style = Style.Once;
 	public Method method = Method.Linear;
 	public float duration = 1f;
+	public float delay = 0f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	float waited;
 	float factor;
 	float direction = 1f;
 
@@ -21,6 +26,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.style = Style.Once;
 		comp.factor = 0f;
+		comp.waited = 0f;
 		comp.direction = 1f;
 		comp.enabled = true;
 		return comp;
@@ -35,6 +41,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
+		if (waited < delay) { waited += Time.deltaTime; return; }
 		factor += (duration > 0f ? Time.deltaTime / duration : 1f) * direction;
 		if (style == Style.Loop && (factor > 1f || factor < 0f)) factor -= Mathf.Floor(factor);
 		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
@@ -46,6 +53,9 @@ public abstract class UITweener : MonoBehaviour
 		{
 			factor = Mathf.Clamp01(factor);
 			enabled = false;
+			Sample(factor);
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+			return;
 		}
 		Sample(factor);
 	}
@@ -62,6 +72,7 @@ public abstract class UITweener : MonoBehaviour
 	public void ResetToBeginning()
 	{
 		factor = direction < 0f ? 1f : 0f;
+		waited = 0f;
 		Sample(factor);
 	}
 

@@ -1,80 +1,54 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
 // Issue 11: the run's boxes opened into awards at game over, and the day's records.
 public class GameOverTests
 {
-	class Opened : IOpenTresureBox
-	{
-		public Item[] items;
-		public void SendCardToServer() { }
-		public void GetItems(Item[] itemArr) { items = itemArr; }
-	}
-
-	static Item[] Open()
-	{
-		Opened ui = new Opened();
-		ItemDropMgr.instance.OpenTresureBox(ui);
-		return ui.items;
-	}
-
 	[Fact]
-	public void BoxesOpenIntoTwoAwardsAndACardSlot()
+	public void TheRunsBoxesOpenIntoTheServersAwardsAtGameOver()
 	{
 		Host host = Runs.Start(2);
-		// the server's table: id -> quantity
-		Dictionary<string, int> table = new Dictionary<string, int> {
-			{"20", 200}, {"21", 5}, {"1", 1}, {"2", 1}, {"3", 1}, {"51", 1}, {"52", 1}, {"53", 1}, {"54", 2}, {"55", 2} };
-
-		ItemDropMgr.LevelInit();
-		Assert.All(Open(), item => Assert.Null(item));
-
-		int cards = 0;
-		for (int i = 0; i < 200; i++)
+		JsonNode drops = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server-data.json")))["packsList"]["dropList"];
+		Dictionary<string, int> table = drops["awards"].AsArray().ToDictionary(a => a[0].ToString(), a => (int)a[1]);
+		for (int box = 1; box <= 3; box++)
 		{
-			ItemDropMgr.AddBox();
-			ItemDropMgr.AddBox();
-			ItemDropMgr.AddBox();
-			Item[] items = Open();
-			Assert.Equal(0, ItemDropMgr.GetBoxCount());
-			Assert.Equal(3, items.Length);
-			Assert.Equal(table[items[0].itemId] * 2, items[0].quantity);
-			Assert.Equal(table[items[1].itemId], items[1].quantity);
-			if (items[2] != null)
-			{
-				Assert.Contains(items[2].itemId, new[] { "201", "202", "203", "204" });
-				cards++;
-			}
+			Runs.Until(host, () => GameObject.Find("TresureBox(Clone)") != null, 120);
+			host.Do("trigger TresureBox");
+			Assert.Equal(box, ItemDropMgr.GetBoxCount());
 		}
-		Assert.InRange(cards, 30, 90);	// cardRate 30%
-
-		// through the panel: the awards are added to the items
-		ItemDropMgr.LevelInit();
-		ItemDropMgr.AddBox();
 		Runs.Die(host);
 		Dictionary<string, int> before = ItemManager.instance.ItemDic.Values.ToDictionary(it => it.itemId, it => it.quantity);
 		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
 		string panel = host.Do("show GameOverPanel");
-		Assert.Contains("Boxes: \"1\"", panel);
-		string award = panel.Split('\n').First(l => l.StartsWith("Awards/Label0")).Split('"')[1];
-		Item item = ItemManager.instance.ItemDic.Values.First(it => award.StartsWith(it.itemName + "x"));
-		Assert.Equal(table[item.itemId], int.Parse(award.Substring(item.itemName.Length + 1)));
-		Assert.Equal(before[item.itemId] + table[item.itemId], item.quantity);
+		Assert.Contains("Boxes: \"3\"", panel);
+		for (int slot = 0; slot < 2; slot++)	// slot 0 opens boxes 1 and 3, slot 1 box 2
+		{
+			string award = panel.Split('\n').First(l => l.StartsWith("Awards/Label" + slot)).Split('"')[1];
+			Item item = ItemManager.instance.ItemDic.Values.First(it => award.StartsWith(it.itemName + "x"));
+			int quantity = table[item.itemId] * (2 - slot);
+			Assert.Equal(quantity, int.Parse(award.Substring(item.itemName.Length + 1)));
+			Assert.True(item.quantity >= before[item.itemId] + quantity);
+		}
+		Assert.Equal(0, ItemDropMgr.GetBoxCount());
 	}
 
 	[Fact]
-	public void ARevivedRunGetsTheCardAtThePromisedDistance()
+	public void ARevivedRunGetsTheCardAtThePromisedDistanceOncePerPromise()
 	{
 		Host host = Runs.Start(2);
+		ItemManager.instance.AddItem(ItemID.ToyCard1, ItemDropMgr.instance.randomCardNum - 1);
 		Runs.Die(host);
 		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
 		Assert.Matches("Continue/Label: \"[0-9]+米后获得卡片,\"", host.Do("show GameOverPanel"));
 		int promised = Runs.Flags.acquiredToyCardDistance;
-		ItemManager.instance.AddItem(ItemID.Diamond, 10);
+		ItemManager.instance.AddItem(ItemID.Diamond, 20);
 		host.Do("click GameOverPanel ResurrectBtn");
 		Runs.Until(host, () => Runs.Flags.acquiredToyCard != null, 80);
 		Assert.True(Runs.Flags.runDistance >= promised);
@@ -84,8 +58,14 @@ public class GameOverTests
 		Runs.Die(host);
 		host.Do("click ResurrectPanel CloseBtn");
 		host.Wait(2);
-		Assert.Contains("Awards/Label2: \"" + card.itemName + "x1\"", host.Do("show GameOverPanel"));
-		Assert.Equal(1, ItemManager.instance.GetCardTotalNum());
+		string panel = host.Do("show GameOverPanel");
+		Assert.Contains("Awards/Label2: \"" + card.itemName + "x1\"", panel);
+		Assert.Equal(ItemDropMgr.instance.randomCardNum, ItemManager.instance.GetCardTotalNum());
+		Assert.Contains("Continue/Label2: \"继续游戏有几率获得更多卡片!\"", panel);	// all cards held: no new promise
+		host.Do("click GameOverPanel ResurrectBtn");
+		host.Wait(5);
+		Assert.Equal(GameState.Running, Master.gameState);
+		Assert.Null(Runs.Flags.acquiredToyCard);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -97,6 +98,30 @@ public class PickupTests
 		Assert.Equal(1, Power.powerUpItemNum);
 		Assert.Contains(road.curItemType == PowerUpItemType.Shark ? "SharkPanel/1: [yx_shayutou]" : "SharkPanel/1: [yx_haituntou]", host.Do("show GameRunPanel"));
 		Assert.Equal(humansState.RideShark, RowingControl.instance.healthy.Anim_01.HumansState);
+	}
+
+	[Fact]
+	public void RoadsInThePoolWakeOnlyWhenLaidAcrossAThemeChange()
+	{
+		Host host = Start();
+		List<DriverProp> awake = AwakeRideRoads();
+		int laid = 0, theme = AssetManager.instance.SceneId;
+		Runs.Flags.beatBossCount = 1;
+		Runs.Until(host, () =>
+		{
+			List<DriverProp> now = AwakeRideRoads();
+			laid += now.Count(p => !awake.Contains(p));
+			awake = now;
+			return AssetManager.instance.SceneId != theme && laid > Power.passedRoadCount % 3 + 3;
+		}, 400);
+		Assert.Equal(laid, Power.passedRoadCount);
+		Assert.All(awake.Where(p => p.curDraiverItemObj != null && p.curDraiverItemObj.activeInHierarchy),
+			p => Assert.Equal(1, p.transform.childCount));
+	}
+
+	static List<DriverProp> AwakeRideRoads()
+	{
+		return Object.FindObjectsOfType(typeof(DriverProp)).Cast<DriverProp>().ToList();
 	}
 
 	[Fact]

@@ -10,6 +10,7 @@ public class RainbowTests
 	{
 		Host host = Runs.Start(3);
 		Runs.Until(host, () => GameObject.Find("RainbowPickup") != null, 120);
+		Assert.True(GameObject.Find("RainbowPickup").transform.position.y < 5);	// on the laid road, in reach
 		AudioSource ui = LTUIManager.instance.audio;
 		int music = Runs.Played(ui, MusicManager.instance.enterRainbow);
 		host.Do("trigger RainbowPickup");

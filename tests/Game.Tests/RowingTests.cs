@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -58,6 +59,8 @@ public class RowingTests
 	public void RoadsAreLaidAheadRecycledAndThePoolStaysBounded()
 	{
 		Host host = Runs.Start(5);
+		List<string> banners = new List<string>();
+		int stay = 0;
 		for (int second = 0; second < 400; second++)
 		{
 			host.Wait(1);
@@ -68,8 +71,13 @@ public class RowingTests
 			Assert.InRange(boatZ, under.StartPoint.position.z, under.EndPoint.position.z);
 			Assert.InRange(laid.Length, 3, 6);
 			Assert.InRange(Pooled(), 100, 400);
-			if (second == 70) Assert.Contains("DistancePanel/label: \"1000米\"", host.Do("show GameRunPanel"));
+			// each milestone banner slides in, stays a moment and goes
+			string banner = Regex.Match(host.Do("show GameRunPanel"), "DistancePanel/label: \"(\\d+)米\"").Groups[1].Value;
+			stay = banner.Length > 0 ? stay + 1 : 0;
+			Assert.InRange(stay, 0, 3);
+			if (stay == 1) banners.Add(banner);
 		}
+		Assert.Equal(new[] { "500", "1000", "2000", "3000" }, banners.Take(4));
 		Assert.True(Runs.Flags.beatBossCount >= 1);
 		Assert.NotEqual(scenes.Scene01, GroundManager.instance.SceneID);
 	}
