@@ -29,14 +29,21 @@ public class Healthy : MonoBehaviour {
 	public void Resurrection() {
 		HealthyValue = LTUIInterface.instance.GetPlayerHealth();
 		LTUIManager.instance.CallPanelFunction("GameRunPanel", "OnPlayerHurt", HealthyValue);
-		RidersAnim(1);
+		RidersMessage("Resurrection_Anim");
 	}
 
-	//角色动画 (Animations.PlayAnimID): 1 划船, 21 被撞 (Beaten), 31 死亡 (Die)
-	void RidersAnim(int playAnimID) {
+	//被撞: 角色播 Beaten (Animations.PlayAnimID 21; HasHit_Anim 要两个参数, 消息调不到)
+	void RidersBeaten() {
 		foreach (GameObject player in new GameObject[] { Player_01, Player_02, Player_03 }) {
 			Animations anim = player ? player.GetComponent<Animations>() : null;
-			if (anim) anim.PlayAnimID = playAnimID;
+			if (anim) anim.PlayAnimID = 21;
+		}
+	}
+
+	//死亡、复活: 交给角色的 Animations (Die_Anim, Resurrection_Anim)
+	void RidersMessage(string message) {
+		foreach (GameObject player in new GameObject[] { Player_01, Player_02, Player_03 }) {
+			if (player) player.SendMessage(message, message, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -50,8 +57,10 @@ public class Healthy : MonoBehaviour {
 		}
 		HealthyValue--;
 		LTUIInterface.instance.OnPlayerHurt(HealthyValue);
-		RidersAnim(HealthyValue > 0 ? 21 : 31);
-		if (HealthyValue <= 0) {
+		if (HealthyValue > 0) {
+			RidersBeaten();
+		} else {
+			RidersMessage("Die_Anim");
 			Master.gameState = GameState.Die;
 			RowingControl.instance.IfDie = true;
 			MusicManager.instance.PlayDie();

@@ -35,7 +35,7 @@ public class LTUIManager : MonoBehaviour
 		panel.SetActive(true);
 	}
 
-	// isAnim: 关闭动画，这里没有动画资源，直接隐藏
+	// isAnim: 是否播关闭动画; 面板直接隐藏
 	public void HidePanel(string name, bool isAnim = true)
 	{
 		GameObject panel = GetPanel(name);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 弹出广告面板 (AldeniaManager.popAdPanel); no ads in this build.
+// 弹出广告面板 (AldeniaManager.popAdPanel)
 public class PopAdPanel : MonoBehaviour
 {
 }

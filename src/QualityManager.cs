@@ -1,5 +1,5 @@
 /// <summary>
-/// isLow: on a low-end device AssetManager skips the heaviest road. The desktop host is not low-end.
+/// isLow: on a low-end device AssetManager skips the heaviest road.
 /// </summary>
 public static class QualityManager {
 	public static bool isLow;

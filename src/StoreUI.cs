@@ -66,5 +66,10 @@ public class StoreUI : MonoBehaviour
 	void OnClose()
 	{
 		LTUIManager.instance.HidePanel("StorePanel");
+		// 从选角色界面打开时, 关掉后刷新它的金币和钻石
+		if (LTUIManager.instance.GetPanel("RolesPanel") != null)
+		{
+			LTUIManager.instance.GetPanel("RolesPanel").SendMessage("Flush", SendMessageOptions.DontRequireReceiver);
+		}
 	}
 }

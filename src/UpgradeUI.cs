@@ -407,6 +407,7 @@ public class UpgradeUI : MonoBehaviour
         if (LTUIManager.instance.GetPanel("RolesPanel").activeSelf)
         {
             LTUIManager.instance.GetPanel("RolesPanel").SendMessage("UpdateRoleModel");
+            LTUIManager.instance.GetPanel("RolesPanel").SendMessage("Flush");
         }
 	}
 	

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+	public enum Style { Once }
+	public enum Method { Linear, EaseIn, EaseOut }
 
 	public Style style = Style.Once;
 	public Method method = Method.Linear;
@@ -42,22 +42,11 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		if (waited < delay) { waited += Time.deltaTime; return; }
-		factor += (duration > 0f ? Time.deltaTime / duration : 1f) * direction;
-		if (style == Style.Loop && (factor > 1f || factor < 0f)) factor -= Mathf.Floor(factor);
-		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
-		{
-			factor = factor > 1f ? 2f - factor : -factor;
-			direction = -direction;
-		}
-		else if (style == Style.Once && (direction > 0f ? factor >= 1f : factor <= 0f))
-		{
-			factor = Mathf.Clamp01(factor);
-			enabled = false;
-			Sample(factor);
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-			return;
-		}
+		factor = Mathf.Clamp01(factor + (duration > 0f ? Time.deltaTime / duration : 1f) * direction);
 		Sample(factor);
+		if (direction > 0f ? factor < 1f : factor > 0f) return;
+		enabled = false;
+		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void Sample(float f)
@@ -65,7 +54,6 @@ public abstract class UITweener : MonoBehaviour
 		f = Mathf.Clamp01(f);
 		if (method == Method.EaseIn) f = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f));
 		else if (method == Method.EaseOut) f = Mathf.Sin(0.5f * Mathf.PI * f);
-		else if (method == Method.EaseInOut) f = f - Mathf.Sin(f * 2f * Mathf.PI) / (2f * Mathf.PI);
 		OnUpdate(f);
 	}
 

@@ -1,11 +1,10 @@
 // Stand-in for the Unity 4 engine: legacy Animation (clip states advancing with game time, nothing is moved) and AnimationCurve.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
@@ -29,7 +28,7 @@ namespace UnityEngine
 			wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : WrapMode.Once;
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -63,11 +62,9 @@ namespace UnityEngine
 		}
 
 		public AnimationState this[string name] => States.Find(s => s.name == name);
-		public IEnumerator GetEnumerator() => States.ToArray().GetEnumerator();
 		public bool isPlaying => States.Exists(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 
-		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string animation)
 		{
 			AnimationState st = this[animation];
@@ -90,7 +87,6 @@ namespace UnityEngine
 		}
 
 		public void Stop() { foreach (AnimationState s in States) Rewind(s); queue.Clear(); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Rewind(s); }
 		static void Rewind(AnimationState s) { s.enabled = false; s.time = 0; }
 
 		internal override void OnEnabledChanged(bool on)
@@ -139,7 +135,6 @@ namespace UnityEngine
 			get => m_Keys.ToArray();
 			set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
 		}
-		public int length => m_Keys.Count;
 		public void RemoveKey(int index) => m_Keys.RemoveAt(index);
 		internal AnimationCurve Clone() => new AnimationCurve(keys) { preWrapMode = preWrapMode, postWrapMode = postWrapMode };
 

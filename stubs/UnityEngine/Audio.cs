@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1 }
 
 	public class AudioClip : Object
 	{
@@ -29,7 +29,6 @@ namespace UnityEngine
 		public void Stop() => playing = false;
 		public void Pause() => playing = false;
 		public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
-		public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots.Add(clip);
 
 		internal override void OnEnabledChanged(bool on)
 		{

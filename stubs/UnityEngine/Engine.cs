@@ -255,12 +255,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public Vector2 position { get; internal set; }
-		public TouchPhase phase { get; internal set; }
 	}
 
 	public static class Input
@@ -286,9 +283,7 @@ namespace UnityEngine
 			queued.Clear();
 			if (touchPos.HasValue)
 			{
-				Vector2 p = touchPos.Value;
-				TouchPhase ph = !lastPos.HasValue ? TouchPhase.Began : p != lastPos.Value ? TouchPhase.Moved : TouchPhase.Stationary;
-				touch = new Touch { position = p, phase = ph };
+				touch = new Touch { position = touchPos.Value };
 			}
 			lastPos = touchPos;
 		}
@@ -307,19 +302,13 @@ namespace UnityEngine
 		public static RuntimePlatform platform => Engine.Platform;
 		public static int loadedLevel { get; internal set; }
 
-		public static void LoadLevel(int index) => Engine.RequestLevel(index);
-		public static void LoadLevel(string name) => Engine.RequestLevel(IndexOf(name));
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
 			var op = new AsyncOperation { level = index };
 			Engine.loads.Add(op);
 			return op;
 		}
-		public static AsyncOperation LoadLevelAsync(string name) => LoadLevelAsync(IndexOf(name));
 		public static void Quit() => Engine.QuitRequested = true;
-
-		static int IndexOf(string name) =>
-			Engine.Scenes.FindIndex(s => string.Equals(Path.GetFileNameWithoutExtension(s), name, StringComparison.OrdinalIgnoreCase));
 	}
 
 	public class AsyncOperation : YieldInstruction

@@ -15,7 +15,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 	}
 
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		static readonly List<Task> pending = new List<Task>();
@@ -61,8 +61,6 @@ namespace UnityEngine
 			lock (pending) { ts = pending.ToArray(); pending.Clear(); }
 			if (ts.Length > 0) Task.WaitAll(ts, TimeSpan.FromSeconds(6));
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaObject : IDisposable

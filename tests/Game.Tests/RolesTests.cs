@@ -50,8 +50,8 @@ public class RolesTests
 				for (int k = 0; k < 5; k++) host.Do("click RolesPanel NextBtn");
 				string screen = host.Do("show RolesPanel");
 				string[] attr = roles[role].Attributes["attr" + level].Value.Split(',');
-				int coin = Mathf.RoundToInt(RoleManager.instance.PlayerSingleRoundCoinAdd() * 100);
-				int score = Mathf.RoundToInt(RoleManager.instance.PlayerScoreAdd() * 100);
+				int coin = (int)System.Math.Round(RoleManager.instance.PlayerSingleRoundCoinAdd() * 100);
+				int score = (int)System.Math.Round(RoleManager.instance.PlayerScoreAdd() * 100);
 				if (attr[1].Length == 0) Assert.True(coin == 0 && score == 0 && Label(screen, "Desc") == attr[0]);
 				else Assert.Equal(new[] { "金币+" + coin + "%", "得分+" + score + "%" }, new[] { Label(screen, "Jinbi"), Label(screen, "Prop") });
 			}

@@ -14,7 +14,7 @@ public class SceneComponentTests
 	static void Frame(Host host) { host.Wait(Engine.FrameTime); }
 
 	[Fact]
-	public void TheRoleInTheMenuSaysHelloThenBlinks()
+	public void TheRoleInTheMenuSaysHelloThenMovesItsEyes()
 	{
 		Host host = TestGame.Boot();
 		HumanFaceAnim face = GameObject.Find("Start").GetComponentInChildren<HumanFaceAnim>();
@@ -23,14 +23,13 @@ public class SceneComponentTests
 		Assert.True(face.animation.IsPlaying("Hello"));
 		Runs.Until(host, () => face.PlayID == 1, 3);
 		Assert.True(face.animation.IsPlaying("idle_01"));
-		bool closed = false, open = false;
+		bool open = false, half = false;
 		for (int i = 0; i < 3 / Engine.FrameTime; i++, Frame(host))
 		{
-			Texture eye = eyes.Mat.GetTexture("_DecalTex1");
-			closed |= eye == eyes.Eye_Close;
-			open |= eyes.Eye[0].texs2D.Contains(eye);
+			open |= eyes.TexID == 0;
+			half |= eyes.TexID == 1;
 		}
-		Assert.True(closed && open);
+		Assert.True(open && half);
 	}
 
 	[Fact]

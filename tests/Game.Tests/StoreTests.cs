@@ -18,7 +18,8 @@ public class StoreTests
 	[Fact]
 	public void TwentyDiamondsBuyFourMagnets()
 	{
-		Host host = Store(21, 20);
+		Host host = Menu.Roles(21, 20);
+		host.Do("click RolesPanel StoreBtn");
 		string screen = host.Do("show StorePanel");
 		Assert.Contains("Items/Item1/title: \"吸铁石x4\"", screen);
 		Assert.Contains("Items/Item13/title: \"大礼包\"", screen);
@@ -26,6 +27,8 @@ public class StoreTests
 		Assert.Equal(4, Count(PropType.Magnet));
 		Assert.Equal(0, Menu.Diamonds);
 		Assert.Contains("获得4个吸铁石", Menu.Tips());
+		host.Do("click StorePanel CloseBtn");
+		Assert.Contains("Diamond/num: \"0\"", host.Do("show RolesPanel"));	// the totals below are fresh
 	}
 
 	[Fact]

@@ -37,6 +37,8 @@ public class UpgradeTests
 		Assert.Equal(2, LTUIInterface.instance.GetRoleLevel(1));
 		Assert.Equal(0, Menu.Coins);
 		Assert.Contains("CurAttriTr/CurLevel: \"LV.2\"", host.Do("show UpgradePanel"));
+		host.Do("click UpgradePanel CloseBtn");
+		Assert.Contains("Coin/num: \"0\"", host.Do("show RolesPanel"));	// the totals below are fresh
 	}
 
 	[Fact]
