@@ -175,8 +175,9 @@ public class AldeniaSDK : MonoBehaviour
 			}
 			RandomMissionManager.instance.xiaobaiDistance = int.Parse(jsonData["petDistance"].ToString());
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			UnityEngine.Debug.LogException(ex);
 		}
 	}
 
@@ -231,11 +232,14 @@ public class AldeniaSDK : MonoBehaviour
 			LTUIManager.instance.ShowPanel("NoNetworkAlertView", 0);
 			return;
 		}
-		this.mJavaClass.CallStatic("openCenter", new object[]
+		if (this.mJavaClass != null)
 		{
-			key,
-			this.getParamJson("normal")
-		});
+			this.mJavaClass.CallStatic("openCenter", new object[]
+			{
+				key,
+				this.getParamJson("normal")
+			});
+		}
 	}
 
 	public void openKefu()
@@ -445,7 +449,7 @@ public class AldeniaSDK : MonoBehaviour
 		}
 		UnityEngine.Debug.Log("onGotPuzzlePieceData:" + data);
 		JsonData jsonData = JsonMapper.ToObject(data);
-		if (jsonData["state"] + string.Empty == "1" && jsonData["data"] + string.Empty == "1")
+		if (jsonData["status"] + string.Empty == "1" && jsonData["data"] + string.Empty == "1")
 		{
 			ItemDropMgr.instance.ServerCallback(true);
 		}

@@ -15,7 +15,7 @@ public class BingGanHe : MonoBehaviour {
 			MusicManager.instance.PlayCoin();
 		}
 
-		if (LTUIManager.instance.GetPanel ("GameRunPanel") != null) {
+		if (LTUIManager.instance != null && LTUIManager.instance.GetPanel ("GameRunPanel") != null) {
 			LTUIManager.instance.GetPanel ("GameRunPanel").SendMessage ("ShowGold50", gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 

@@ -41,5 +41,6 @@ public class BossManager : MonoBehaviour {
 		GroundManager.instance.groundType = GroundType.Normal;
 		
 		endBossTime = Time.time;
+		activeBoss = null;
 	}
 }

@@ -169,13 +169,17 @@ public class CGAnimation : MonoBehaviour {
 		  
         // Resets the time scale in case the skip comes during the slow-motion window.
         Time.timeScale = 1;
-        BejinGame();
+        // After the camera-1 cut the game has already started, so it is not started again.
+        if (Master.gameState == GameState.Start)
+        {
+            BejinGame();
+        }
         // This keeps pending cuts from running camera changes or BejinGame again after the skip.
         StopAllCoroutines();
         Cameras[0].enabled = false;
         Cameras[1].enabled = false;
         Cameras [2].enabled = true;//关闭所有镜头，把时间慢慢调到1
-        if (PlayerProp.gameObject != null)
+        if (PlayerProp != null)
         {
             Destroy(PlayerProp.gameObject);//删除主角副本
         }

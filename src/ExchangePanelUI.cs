@@ -124,8 +124,7 @@ public class ExchangePanelUI : MonoBehaviour
                 {
                     LTUIInterface.instance.UnlockRole(2);
                 }
-                // SetData is not called again on this path, so the disabled state of the button
-                // only appears the next time the panel is enabled.
+                // UnlockRole sends SetData to this panel, so the button is disabled at once.
                 LTUIManager.instance.showAlertTip("兑换" + model.exchangeItem.itemName + "成功!");
             }
         }

@@ -66,8 +66,8 @@ public class GameRunUI : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		// Flush must run before anything reads maxLife or curLife, because it resets both to the
-		// selected role's level.
+		// Flush must run before anything reads maxLife or curLife, because it sets maxLife to the
+		// selected role's level and curLife to the boat's remaining lives.
 		Flush();
 		 playerFlags = RowingControl.instance.playerFlags;
 		Cam = CameraFollowSc.self.camera;
@@ -121,7 +121,7 @@ public class GameRunUI : MonoBehaviour {
 	{
 		roleId = LTUIInterface.instance.GetSelectedRoleId();
 		maxLife = LTUIInterface.instance.GetRoleLevel(roleId );
-		curLife = maxLife;
+		curLife = RowingControl.instance.healthy.HealthyValue;
 		UpdateHearts();
 		
 		
@@ -379,6 +379,7 @@ public class GameRunUI : MonoBehaviour {
 	IEnumerator showDoubleCoin()
 	{
 		doubleCoinObj.transform.localPosition = Vector3.zero;
+		doubleCoinObj.transform.localScale = Vector3.one;
 		doubleCoinObj.gameObject.SetActive(true);
 		Vector3 targetBxPos = doubleCoinObj.transform.InverseTransformPoint(goldIcon.transform.position);
 		// Each frame closes a fixed share of the remaining gap, so the loop ends on the 0.02
@@ -402,6 +403,9 @@ public class GameRunUI : MonoBehaviour {
 	IEnumerator MoveToXiaobaiSprite()
 	{
 		Vector3 pos = Cam.WorldToScreenPoint(RowingControl.instance.rowingBoatControl.Child.position);
+		xiaobaiSprite.transform.localPosition = new Vector3 (pos.x - Screen.width * 0.5f, 
+		                                                    pos.y - Screen.height * 0.5f, 
+		                                                    0);
 		xiaobaiSprite.gameObject.SetActive(true);
 		Vector3 targetBxPos = new Vector3(0, -185, 0);
 		// This flight ends at a local position, (0, -185), with a 10 unit threshold, not at an
@@ -537,7 +541,7 @@ public class GameRunUI : MonoBehaviour {
 		
 		
 		ItemManager.instance.AddItem(type, 1);
-		// Flush refreshes prop counts after the item is added, and also resets lives to full.
+		// Flush refreshes prop counts after the item is added, and redraws the remaining lives.
 		Flush();
 		yield return new WaitForSeconds(0.2f);
 	}

@@ -16,7 +16,7 @@ public class HanBao : MonoBehaviour {
 			MusicManager.instance.PlayCoin();
 		}
 
-		if (LTUIManager.instance.GetPanel ("GameRunPanel") != null) {
+		if (LTUIManager.instance != null && LTUIManager.instance.GetPanel ("GameRunPanel") != null) {
 			LTUIManager.instance.GetPanel ("GameRunPanel").SendMessage ("ShowGold50", gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 	}

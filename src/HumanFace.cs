@@ -64,7 +64,7 @@ public class HumanFace : MonoBehaviour {
 		if(MouthID < Mouth.Length)
         Mat.SetTexture("_DecalTex2", Mouth[MouthID].texs2D[Mouth[MouthID].ID]);
 
-		if(Mouth[MouthID].texs2D.Length > 1)
+		if(MouthID < Mouth.Length && Mouth[MouthID].texs2D.Length > 1)
 		Mouth[MouthID].ID = PlayTex(Mouth[MouthID].ID,Mouth[MouthID].PingPong,Mouth[MouthID].texs2D.Length);
 		if(Anim)
 		{

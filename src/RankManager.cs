@@ -129,7 +129,7 @@ public class RankManager : MonoBehaviour
     /// </summary>
     public void HandlePlayerScoreOnDie(OnHandlePlayerScoreOnDieCallback callBack = null)
     {
-        // Every exception is swallowed, so the callback may never get a final message.
+        // Every exception is logged and dropped, so the callback may never get a final message.
         try
         {
             handleScoreCallback = callBack;
@@ -173,8 +173,9 @@ public class RankManager : MonoBehaviour
             }
 
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
     }
 

@@ -129,7 +129,7 @@ public class ShipsControl : MonoBehaviour {
 
         if (Master.showXiaobai)
         {
-            if (Player2Prefab && RoleLevel > 1)
+            if (Player2Prefab && RoleLevel > 1 && ItemManager.instance.GetItemById(ItemID.PetXiaobai).quantity == 0)
             {
                 Player2 = (GameObject)Instantiate(Player2Prefab, Vector3.zero, Quaternion.identity);
             }
@@ -197,7 +197,7 @@ public class ShipsControl : MonoBehaviour {
 				// Falls back to a child renderer when the boat root has none.
 				healthy.renders = Boat.GetComponentInChildren<MeshRenderer>();
 			}
-			healthy.materals = Boat.renderer!=null?Boat.renderer.material:null;
+			healthy.materals = healthy.renders!=null?healthy.renders.material:null;
 			
 			if(Player) healthy.Player_01 = Player;
 			if(Player2) healthy.Player_02 = Player2;

@@ -62,7 +62,7 @@ public class StartSceneCtrl : MonoBehaviour {
 
 		if (Master.showXiaobai)
 		{
-        	if (level > 1)
+        	if (level > 1 && ItemManager.instance.GetItemById(ItemID.PetXiaobai).quantity == 0)
 	        {
 	            player2 = LTUIInterface.instance.GetPlayer2Model();
 	            AddChildToParent(player2.transform, curBoat.transform.FindChild("pos2"));

@@ -39,6 +39,38 @@ public class GameOverTests
 	}
 
 	[Fact]
+	public void OnAndroidTheSdksCardAnswerOpensTheBoxAndThePlayLogIsJson()
+	{
+		RuntimePlatform platform = Engine.Platform;
+		Engine.Platform = RuntimePlatform.Android;
+		try
+		{
+			Host host = Runs.Start(2);
+			ItemManager.instance.AddItem(ItemID.Magnet, 1);
+			host.Do("click GameRunPanel Props/Magnet");
+			Runs.Until(host, () => GameObject.Find("TresureBox(Clone)") != null, 120);
+			host.Do("trigger TresureBox");
+			Runs.Die(host);
+			host.Do("click ResurrectPanel CloseBtn");
+			host.Wait(2);
+			Assert.Contains("com.aldenia.gamecenter.sdk.offline.api.SdkAPI.getPuzzlePiecesT(onGotPuzzlePieceData)", Engine.JavaCalls);
+			Assert.DoesNotContain("Awards/Label0", host.Do("show GameOverPanel"));	// the box waits for the SDK's answer
+			GameObject.Find("AldeniaManager").SendMessage("onGotPuzzlePieceData", "{\"status\":1,\"data\":1}");	// the SDK's answer
+			host.Wait(2);
+			Assert.Matches("Awards/Label0: \".+x[0-9]+\"", host.Do("show GameOverPanel"));
+
+			host.Do("click GameOverPanel RestartBtn");
+			string call = Engine.JavaCalls.Last(c => c.Contains("addRechargeLogT({\"logid\":\"1\""));
+			JsonNode log = JsonNode.Parse(call.Substring(call.IndexOf('{'), call.LastIndexOf('}') - call.IndexOf('{') + 1));
+			Assert.Equal("1_1", log["itemCosts"][0].ToString());
+		}
+		finally
+		{
+			Engine.Platform = platform;
+		}
+	}
+
+	[Fact]
 	public void ARevivedRunGetsTheCardAtThePromisedDistanceOncePerPromise()
 	{
 		Host host = Runs.Start(2);

@@ -19,5 +19,13 @@ public class MissionTests
 		Assert.NotNull(ship.Player2);
 		Assert.Same(ship.Player2, Healthy.instance.Player_02);
 		Assert.Equal(RandomMissionType.None, RandomMissionManager.instance.curMissionType);
+
+		// a prop award later in the run keeps the hearts that were lost
+		Runs.Hit(host);
+		RandomMissionManager.instance.curMissionType = RandomMissionType.PropItem;	// one of the missions the resurrect panel draws
+		RandomMissionManager.instance.targetDistance = (int)Runs.Flags.runDistance + 20;
+		System.Func<int> props = () => new[] { PropType.Magnet, PropType.Shield, PropType.StartRideShark }.Sum(p => LTUIInterface.instance.GetPropNum(p));
+		Runs.Until(host, () => props() == 1, 20);
+		Assert.Contains("Hearts/heart3: [xr_kongxin]", host.Do("show GameRunPanel"));
 	}
 }

@@ -61,6 +61,7 @@ public class RunStartTests
 		ShipsControl ship = RowingControl.instance.rowingBoatControl.shipControl;
 		Assert.Equal("Boat_4(Clone)", ship.Boat.name);
 		Assert.Equal("Healthy_II(Clone)", ship.Player2.name);
+		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>(), g => g.name == "Healthy_II(Clone)");
 		Assert.Equal("Healthy_I(Clone)", ship.Player3.name);
 		Assert.Same(ship.Boat.transform.Find("pos3"), ship.Player3.transform.parent.parent);
 		host.Wait(6);
@@ -68,5 +69,7 @@ public class RunStartTests
 		Runs.Until(host, () => Master.gameState == GameState.Running, 3);
 		AssertRunStarted();
 		Assert.Equal(humansState.Game, ship.Player3.GetComponent<HumansAnims>().HumansState);
+		host.Do("key E");	// a skip after the intro has handed over starts nothing again
+		Assert.Equal(1, Runs.Flags.PlayGameNum);
 	}
 }
