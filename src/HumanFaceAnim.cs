@@ -24,7 +24,7 @@ public class HumanFaceAnim : MonoBehaviour {
 	void Start () {
 		Self = animation;
 		
-		huamnFace = gameObject.GetComponent<HumanFace>() as HumanFace;
+		huamnFace = gameObject.GetComponent<HumanFace>();
 		// Hello, idle_01 and idle_02 must all be clips on this object's Animation, or these
 		// lookups fail.
 		Self[Hello.name].speed = Hello_value.speed;
@@ -40,7 +40,7 @@ public class HumanFaceAnim : MonoBehaviour {
 	/// </summary>
 	public void DeActive()
 	{
-		huamnFace = gameObject.GetComponent<HumanFace>() as HumanFace;
+		huamnFace = gameObject.GetComponent<HumanFace>();
 		huamnFace.EyeID = IdleEyeID;
 		huamnFace.MouthID = IdleMouthID;
 		enabled = false;	
