@@ -30,15 +30,15 @@ public class Scroll : MonoBehaviour {
             if (mouse != Vector2.zero)
             {
                 Vector2 v = touch.position;
-                float point;
+                float dot;
 
                 //求向量的夹角
-                point = Vector2.Dot(Vector3.up, (v - mouse).normalized);
+                dot = Vector2.Dot(Vector3.up, (v - mouse).normalized);
 
                 // The dot with up is the cosine from vertical. Within ±0.6 the stroke counts as
                 // sideways, so a 45° stroke (about 0.71) is ignored. It must also cover at least
                 // 10 pixels across.
-                if (point > -angleValue && point < angleValue)
+                if (dot > -angleValue && dot < angleValue)
                 {
                     if (mouse.x - v.x >= length)
                     {
