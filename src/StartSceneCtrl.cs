@@ -18,12 +18,12 @@ public class StartSceneCtrl : MonoBehaviour {
         CreateBoat(LTUIInterface.instance.GetSelectedRoleId());
         CreateRoles(LTUIInterface.instance.GetSelectedRoleId());
         // The face animation may sit on the model root or on a child.
-        HumanFaceAnim humanFace = player1.GetComponent<HumanFaceAnim>();
-        if (humanFace == null) {
-            humanFace = player1.GetComponentInChildren<HumanFaceAnim>();
+        HumanFaceAnim faceAnim = player1.GetComponent<HumanFaceAnim>();
+        if (faceAnim == null) {
+            faceAnim = player1.GetComponentInChildren<HumanFaceAnim>();
         }
-        if (humanFace != null) {
-            humanFace.PlayHello();
+        if (faceAnim != null) {
+            faceAnim.PlayHello();
         }
     }
     public void Initialize () {
