@@ -59,7 +59,7 @@ public class CameraEffectPlane : MonoBehaviour {
 	{
 		GameObject go = new GameObject();
 		MeshFilter _meshFilter = go.AddComponent<MeshFilter>();
-		MeshRenderer _MeshRenderer = go.AddComponent<MeshRenderer>();
+		go.AddComponent<MeshRenderer>();
 		go.name = Name;
 		Mesh _mesh = new Mesh();
         _meshFilter.mesh = _mesh;
