@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the activity panel, exchange code and exchange centre, server config, logs, rank.
+// The activity panel, exchange code and exchange centre, server config, logs, rank.
 public class ActivityTests
 {
 	static JsonNode ServerData(string part)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the boss road's boss wakes near the boat, throws for 20 s, leaves, and normal roads follow.
+// The boss road's boss wakes near the boat, throws for 20 s, leaves, and normal roads follow.
 public class BossTests
 {
 	[Fact]

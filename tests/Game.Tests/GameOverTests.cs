@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the run's boxes opened into awards at game over, and the day's records.
+// The run's boxes opened into awards at game over, and the day's records.
 public class GameOverTests
 {
 	[Fact]

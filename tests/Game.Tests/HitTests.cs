@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: a hit, death and revive, game over, pause and back to menu, as typed commands in a run.
+// A hit, death and revive, game over, pause and back to menu, as typed commands in a run.
 public class HitTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the start reaches the menu; the daily login reward.
+// The start reaches the menu; the daily login reward.
 public class MenuTests
 {
 	[Fact]

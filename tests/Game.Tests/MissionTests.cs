@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the first random mission brings the Xiaobai pet at the server's pet distance.
+// The first random mission brings the Xiaobai pet at the server's pet distance.
 public class MissionTests
 {
 	[Fact]

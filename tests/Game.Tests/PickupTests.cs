@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: coins, food, boxes, power-ups and ride items in a run; the power-up timing and the buy branches.
+// Coins, food, boxes, power-ups and ride items in a run; the power-up timing and the buy branches.
 public class PickupTests
 {
 	static PowerupManager Power { get { return PowerupManager.instance; } }

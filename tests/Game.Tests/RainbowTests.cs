@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the rainbow pickup lays rainbow roads with their music until the rainbow road's end.
+// The rainbow pickup lays rainbow roads with their music until the rainbow road's end.
 public class RainbowTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: browsing the five roles, unlocking them, the role skills.
+// Browsing the five roles, unlocking them, the role skills.
 public class RolesTests
 {
 	static string Label(string screen, string name)

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the boat rows down the roads, changes lane by swipe, counts distance, time and score; roads are laid and recycled.
+// The boat rows down the roads, changes lane by swipe, counts distance, time and score; roads are laid and recycled.
 public class RowingTests
 {
 	static RowingBoatControl Boat { get { return RowingControl.instance.rowingBoatControl; } }

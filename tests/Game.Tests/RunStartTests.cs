@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: a run loads with rising progress, plays the intro with the chosen role's boat and starts on skip or by itself.
+// A run loads with rising progress, plays the intro with the chosen role's boat and starts on skip or by itself.
 public class RunStartTests
 {
 	// From the menu to the intro of a run (a returning player), with the loading panel's percentages as shown.

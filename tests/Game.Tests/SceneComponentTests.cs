@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: the animated scene components in the menu and in a run.
+// The animated scene components in the menu and in a run.
 public class SceneComponentTests
 {
 	static T[] Live<T>() where T : Component

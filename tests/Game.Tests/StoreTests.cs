@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the store, the buy prompts, payments and the charge totals.
+// The store, the buy prompts, payments and the charge totals.
 public class StoreTests
 {
 	static Host Store(params int[] itemsAndCounts)

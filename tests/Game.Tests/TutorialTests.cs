@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 12 (tutorial run): the first run is the tutorial with its panel and roads, props and missions off; the second is not.
+// The first run is the tutorial, with its panel and roads, props and missions off; the second is not.
 public class TutorialTests
 {
 	static string RoadUnderBoat { get { return RowingControl.instance.rowingBoatControl.ScenesPointing.name; } }

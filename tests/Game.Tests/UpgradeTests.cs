@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 5: upgrading a role level by level and to the top at once.
+// Upgrading a role level by level and to the top at once.
 public class UpgradeTests
 {
 	static Host Upgrade(int role, int level, params int[] itemsAndCounts)
