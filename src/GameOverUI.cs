@@ -175,16 +175,16 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
     /// The clicked object's name must be its slot index as an integer, from 0 to 2. Otherwise
     /// int.Parse throws or itemIDS goes out of range.
     /// </summary>
-    public void OnItemClick(GameObject obj)
+    public void OnItemClick(GameObject slot)
     {
-        int index = int.Parse(obj.name);
+        int index = int.Parse(slot.name);
 
         if (index == 2)
         {
             LTUIManager.instance.ShowPanel("ToyExchangePanel", 0);
         }
 
-        else if (itemIDS[index] >= 51)
+        else if (itemIDS[index] >= (int)ItemID.Suipian1)
         {
             showExchange();
         }
@@ -271,7 +271,7 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
 
     public void AddReward()
     {
-        ItemManager.instance.AddItem(20, LTUIInterface.instance.GetPlayerSingleRoundCurrencyWithAdd(CurrencyType.Coin));
+        ItemManager.instance.AddItem(ItemID.Coin, LTUIInterface.instance.GetPlayerSingleRoundCurrencyWithAdd(CurrencyType.Coin));
     }
 
     public void OnClose()
@@ -397,15 +397,14 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
 
     public GameObject GetBaoxiangModel()
     {
-        GameObject obj = Instantiate(baoxiangObject) as GameObject;
-        return obj;
+        return Instantiate(baoxiangObject) as GameObject;
     }
 
     public int getDebrisById(int index)
     {
 
         // The int overload of Random.Range excludes the upper bound, so the result is from 0 to 9.
-        int range = Random.Range(0, (int)10);
+        int range = Random.Range(0, 10);
         Debug.Log(range);
         return range;
     }
