@@ -93,8 +93,8 @@ public class UpgradeUI : MonoBehaviour
 		// Boats are rebuilt first, before labels, so the models match the level used by the other
 		// updates.
 		UpdateBoats();
-		UpdateHearts();
 		UpdateStarts();
+		UpdateHearts();
 		UpdateLevelLabel();
 		UpdateUserAttr();
         UpdateNeedLabel();
@@ -261,10 +261,8 @@ public class UpgradeUI : MonoBehaviour
 	/**
 	 * update the start shining
 	 */
-	void UpdateHearts(){
+	void UpdateStarts(){
 		int curLevel = LTUIInterface.instance.GetRoleLevel(roleId);
-		// The method names are crossed: this one drives "Starts" and UpdateStarts drives "Hearts";
-		// keep the pairing when renaming.
 		CurAttriTr.FindChild("Starts").SendMessage("UpdateStarts",curLevel);
 		int nextLevel = curLevel + 1;
 		if (nextLevel <= 5) {
@@ -280,7 +278,7 @@ public class UpgradeUI : MonoBehaviour
 	/**
 	 * update the hearts
 	 */
-	void UpdateStarts(){
+	void UpdateHearts(){
 		int curLevel = LTUIInterface.instance.GetRoleLevel(roleId);
 		CurAttriTr.FindChild("Hearts").SendMessage("UpdateHearts",curLevel);
 		int nextLevel = curLevel + 1;
