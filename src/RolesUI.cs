@@ -384,13 +384,13 @@ public class RolesUI : MonoBehaviour {
         for (int i = 0; i < nodes.transform.childCount; i++) {
             // Children are named "1", "2", ... The current role is green ahead of the unlock
             // state, unlocked roles are yellow, others grey.
-            GameObject obj = nodes.transform.FindChild((i + 1).ToString()).gameObject;
+            GameObject node = nodes.transform.FindChild((i + 1).ToString()).gameObject;
             if (i == curRoleId) {
-                obj.GetComponent<UISprite>().spriteName = "xr_lvdian";
+                node.GetComponent<UISprite>().spriteName = "xr_lvdian";
             } else if (LTUIInterface.instance.IsRoleUnlock(i)) {
-                obj.GetComponent<UISprite>().spriteName = "xr_huangdian";
+                node.GetComponent<UISprite>().spriteName = "xr_huangdian";
             } else {
-                obj.GetComponent<UISprite>().spriteName = "xr_huidian";
+                node.GetComponent<UISprite>().spriteName = "xr_huidian";
             }
         }
     }
