@@ -64,13 +64,13 @@ public class ExchangePanelUI : MonoBehaviour
         for (int i = 0; i < modelArr.Length; i++)
         {
             ExchangeModel model = modelArr[i];
-            int _num = model.debrisItem.quantity;
+            int debrisNum = model.debrisItem.quantity;
             UILabel label = items[i].transform.Find("Text/numLabel").GetComponent<UILabel>();
-            label.text = _num + "/" + model.exchangeNum;
+            label.text = debrisNum + "/" + model.exchangeNum;
             UISprite sprite = items[i].transform.Find("ProgressBar/foreground").GetComponent<UISprite>();
             // Fill is fragments over cost, for example 5/10 gives 0.5; it is not clamped, so more
             // fragments than the cost gives a value above 1.
-            sprite.fillAmount = _num * 1.0f / model.exchangeNum;
+            sprite.fillAmount = debrisNum * 1.0f / model.exchangeNum;
             items[i].transform.Find("Label").GetComponent<UILabel>().text = model.exchangeItem.itemName;
             items[i].transform.Find("icon").GetComponent<UISprite>().spriteName = model.exchangeItem.iconName;
             items[i].transform.Find("Sprite").GetComponent<UISprite>().spriteName = model.debrisItem.iconName;
@@ -91,12 +91,12 @@ public class ExchangePanelUI : MonoBehaviour
         }
     }
 
-    void OnClickButton(GameObject obj)
+    void OnClickButton(GameObject button)
     {
-        Debug.Log(obj.name);
+        Debug.Log(button.name);
         // Button names are expected to be six characters followed by a 1-based index, for example
         // "Button3" gives index 3 and model 2.
-        int itemIndex = int.Parse(obj.name.Substring(6));
+        int itemIndex = int.Parse(button.name.Substring(6));
         ExchangeModel model = modelArr[itemIndex - 1];
         if (model.debrisItem.quantity < model.exchangeNum)
         {
