@@ -48,15 +48,15 @@ public class SevenDayRewardUI : MonoBehaviour {
 
     void getLoginDay() {
         // With no saved value, the day -1 never matches, so the first claim is day 1.
-        string enCode = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
-        string[] user = enCode.Split("_"[0]);
-        loginDay = int.Parse(user[1]);
+        string record = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
+        string[] parts = record.Split("_"[0]);
+        loginDay = int.Parse(parts[1]);
         // Any change in day of month advances the streak by one, whether or not the days are
         // consecutive.
-        if (int.Parse(user[0]) != System.DateTime.Now.Day) {
+        if (int.Parse(parts[0]) != System.DateTime.Now.Day) {
             isGet = false;
             loginDay += 1;
-        } else if (int.Parse(user[2]) == 0) {
+        } else if (int.Parse(parts[2]) == 0) {
             isGet = false;
         }
 
