@@ -22,8 +22,8 @@ public class BackMenuUI : MonoBehaviour {
     }
 
     void AddReward() {
-        // Item id 20 receives this round's coin total.
-        ItemManager.instance.AddItem(20, LTUIInterface.instance.GetPlayerSingleRoundCurrency(CurrencyType.Coin));
+        // The Coin item receives this round's coin total.
+        ItemManager.instance.AddItem((int)CurrencyType.Coin, LTUIInterface.instance.GetPlayerSingleRoundCurrency(CurrencyType.Coin));
     }
 
     void OnMenuLoaded()
