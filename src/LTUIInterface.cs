@@ -223,10 +223,10 @@ public class LTUIInterface : MonoBehaviour
 		// themselves.
 		PlayerPrefs.SetInt("RoleLevel"+roleId,GetRoleLevel(roleId)+1);
 
-		GameObject oneKeyFullLevelPanel = LTUIManager.instance.GetPanel("UpgradePanel");
-		if(oneKeyFullLevelPanel != null && oneKeyFullLevelPanel.activeSelf)
+		GameObject upgradePanel = LTUIManager.instance.GetPanel("UpgradePanel");
+		if(upgradePanel != null && upgradePanel.activeSelf)
 		{
-			oneKeyFullLevelPanel.SendMessage("Flush");
+			upgradePanel.SendMessage("Flush");
 		}
 
 		if (RowingControl.instance != null)
