@@ -276,19 +276,19 @@ public class AssetManager : MonoBehaviour
             _obj.name = _obj.name.Substring(0, _obj.name.IndexOf("("));
         }
 
-        string str = _obj.name;
+        string roadName = _obj.name;
 
-        string[] strs = str.Split('_');
+        string[] nameParts = roadName.Split('_');
 
         // A name without '_' is neither parented nor pooled.
-        if (strs.Length == 1)
+        if (nameParts.Length == 1)
         {
             return;
         }
 
         // The second name part is the theme: "Road_2_3" gives 2, parent "Map2", dictionary index
         // 1. int.Parse throws if it is not a number.
-        int tehmeId = int.Parse(strs[1]);
+        int tehmeId = int.Parse(nameParts[1]);
 
         Transform EnvRT = trans.FindChild("Map" + tehmeId);
         if (EnvRT == null)
@@ -299,7 +299,7 @@ public class AssetManager : MonoBehaviour
 
         _obj.transform.parent = EnvRT;
 
-        if (dicArrys[tehmeId - 1].TryGetValue(str, out tmpList))
+        if (dicArrys[tehmeId - 1].TryGetValue(roadName, out tmpList))
         {
             // Returning the same object twice keeps a single entry.
             if (tmpList.Contains(_obj))
@@ -317,7 +317,7 @@ public class AssetManager : MonoBehaviour
 
             tmpList.Add(_obj);
 
-            dicArrys[tehmeId - 1].Add(str, tmpList);
+            dicArrys[tehmeId - 1].Add(roadName, tmpList);
         }
     }
 
@@ -331,9 +331,9 @@ public class AssetManager : MonoBehaviour
 
         GameObject obj;
 
-        string[] strs = _tag.Split('_');
+        string[] tagParts = _tag.Split('_');
 
-        int themeId = int.Parse(strs[1]);
+        int themeId = int.Parse(tagParts[1]);
 
         if (dicArrys[themeId - 1].TryGetValue(_tag, out tmpList) && tmpList.Count > 0)
         {
@@ -408,12 +408,8 @@ public class AssetManager : MonoBehaviour
     {
         print("GetNextMapId:" + theme);
 
-        int id = 0;
-
         //总数
-        id = Random.Range(1, GetMaxSubID(theme) + 1);
-
-        return id;
+        return Random.Range(1, GetMaxSubID(theme) + 1);
     }
 
     public GameObject GetRoad(int themeId, int id = 1)
@@ -437,9 +433,9 @@ public class AssetManager : MonoBehaviour
     public GameObject GetRainbowRoad()
     {
         // Only the first two rainbow roads are ever chosen (0 or 1).
-        int logingId = Random.Range(0, 2);
+        int rainbowIndex = Random.Range(0, 2);
 
-        return getObject(RainbowRoadList[logingId].name);
+        return getObject(RainbowRoadList[rainbowIndex].name);
     }
 
     public GameObject GetBossRoad()
