@@ -23,7 +23,7 @@ public class BackMenuUI : MonoBehaviour {
 
     void AddReward() {
         // The Coin item receives this round's coin total.
-        ItemManager.instance.AddItem((int)CurrencyType.Coin, LTUIInterface.instance.GetPlayerSingleRoundCurrency(CurrencyType.Coin));
+        ItemManager.instance.AddItem(ItemID.Coin, LTUIInterface.instance.GetPlayerSingleRoundCurrency(CurrencyType.Coin));
     }
 
     void OnMenuLoaded()
