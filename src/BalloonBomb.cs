@@ -27,7 +27,7 @@ public class BalloonBomb : MonoBehaviour {
 		// explosion per hit.
 		if(HasHit&&BombTemp!=null)
 		{
-            GameObject go=(GameObject)Instantiate(BombTemp,bombPosition.position,Quaternion.identity);
+            Instantiate(BombTemp,bombPosition.position,Quaternion.identity);
 			Self.gameObject.active=false;
 			HasHit=false;
 		}
