@@ -131,8 +131,8 @@ public class CGAnimation : MonoBehaviour {
 	void CameraAnim()
 	{
 		//设置摄像机的位置
-		if (((Camera)Cameras [2]).enabled && time >= 10) { 
-			((Camera)Cameras[2]).transform.position = Vector3.Lerp(((Camera)Cameras[2]).transform.position,MianCameraPos.position,Time.deltaTime*(time-10)*4);
+		if (Cameras[2].enabled && time >= 10) { 
+			Cameras[2].transform.position = Vector3.Lerp(Cameras[2].transform.position,MianCameraPos.position,Time.deltaTime*(time-10)*4);
 
 		}
 	}
@@ -140,7 +140,7 @@ public class CGAnimation : MonoBehaviour {
 	void SkyBoxSet(){
 		for(int i = 0;i < Cameras.Length;i++){
 			// If more than one camera is enabled, the skybox camera ends up under the last one.
-			if(((Camera)Cameras[i]).enabled && SkyBoxCamera){
+			if(Cameras[i].enabled && SkyBoxCamera){
 				SkyBoxCamera.parent = Cameras[i].transform;
 				SkyBoxCamera.localPosition = Vector3.zero;
 				SkyBoxCamera.localRotation = Quaternion.identity;
