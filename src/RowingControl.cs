@@ -108,9 +108,9 @@ public class RowingControl : MonoBehaviour {
     }
 
     //判断角色是否死亡
-    void IfDeath(bool enabled)
+    void IfDeath(bool isDead)
     {
-        if (enabled)
+        if (isDead)
         {
             DieTime += Time.deltaTime;
             // Death acts only after more than 1.5 s have built up and only while not paused. Every
@@ -181,8 +181,7 @@ public class RowingControl : MonoBehaviour {
         int second = seconds % 60;
 
 
-        string Time = string.Format("{0:d2}:{1:d2}:{2:d2}", hours, minute, second);
-        return Time;
+        return string.Format("{0:d2}:{1:d2}:{2:d2}", hours, minute, second);
     }
 
     public int GetPlayerRunScore()
