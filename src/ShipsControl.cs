@@ -35,15 +35,15 @@ public class ShipsControl : MonoBehaviour {
 
 		// Each prefab under Resources/Dates must carry PlayerDates. Its index in this array is the
 		// role id used by PlayerID and the "Level_i" keys.
-		Object[] PlayerDate = Resources.LoadAll("Dates",typeof(GameObject));
-		int DateLen = PlayerDate.Length;
+		Object[] DateAssets = Resources.LoadAll("Dates",typeof(GameObject));
+		int DateLen = DateAssets.Length;
 		Asset_playerDates = new GameObject[DateLen];
 		AllPlayerDates = new PlayerDate[DateLen];
 		
-		if(PlayerDate.Length>0)
+		if(DateAssets.Length>0)
 			for(int i=0;i<DateLen;i++)
 		{
-			Asset_playerDates[i] = PlayerDate[i] as GameObject;
+			Asset_playerDates[i] = DateAssets[i] as GameObject;
 			PlayerDates playerDates = Asset_playerDates[i].GetComponent<PlayerDates>();
 			AllPlayerDates[i] = playerDates.playerDate;
 		}
@@ -143,7 +143,7 @@ public class ShipsControl : MonoBehaviour {
 		
 		
 		Boat = (GameObject)Instantiate(BoatPrefab,Vector3.zero,Quaternion.identity);	
-		BoatDates mBoatDate = Boat.GetComponent<BoatDates>() as BoatDates;
+		BoatDates mBoatDate = Boat.GetComponent<BoatDates>();
 		PlayersPos = mBoatDate.boatPoses;
 		
 		
