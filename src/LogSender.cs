@@ -43,20 +43,20 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		string text = this.initStr_editor;
+		string initJson = this.initStr_editor;
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			text = data;
+			initJson = data;
 		}
-		UnityEngine.Debug.Log("onGotInitLog:" + text);
-		JsonData jsonData = JsonMapper.ToObject(text);
+		UnityEngine.Debug.Log("onGotInitLog:" + initJson);
+		JsonData jsonData = JsonMapper.ToObject(initJson);
 		if (jsonData["status"] + string.Empty == "1" && jsonData["data"].IsArray)
 		{
-			JsonData jsonData2 = jsonData["data"];
-			this.logsFlag = new int[jsonData2.Count];
-			for (int i = 0; i < jsonData2.Count; i++)
+			JsonData flags = jsonData["data"];
+			this.logsFlag = new int[flags.Count];
+			for (int i = 0; i < flags.Count; i++)
 			{
-				this.logsFlag[i] = int.Parse(jsonData2[i] + string.Empty);
+				this.logsFlag[i] = int.Parse(flags[i] + string.Empty);
 			}
 		}
 	}
@@ -67,26 +67,26 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		string[] array = new string[0];
+		string[] itemCosts = new string[0];
 		if (costItems != null && costItems.Count > 0)
 		{
-			int num = 0;
-			array = new string[costItems.Count];
+			int index = 0;
+			itemCosts = new string[costItems.Count];
 			foreach (string current in costItems.Keys)
 			{
-				array[num] = costItems[current].itemId + "_" + costItems[current].quantity;
-				num++;
+				itemCosts[index] = costItems[current].itemId + "_" + costItems[current].quantity;
+				index++;
 			}
 		}
-		int num2 = 1;
-		if (this.logsFlag != null && this.logsFlag[num2 - 1] != 1)
+		int logId = 1;
+		if (this.logsFlag != null && this.logsFlag[logId - 1] != 1)
 		{
 			return;
 		}
-		string text = string.Concat(new object[]
+		string log = string.Concat(new object[]
 		{
 			"{\"logid\":\"",
-			num2,
+			logId,
 			"\",\"score\":\"",
 			score,
 			"\",\"distance\":\"",
@@ -96,19 +96,19 @@ public class LogSender : MonoBehaviour
 			"\",\"revieveCount\":\"",
 			revieveCount,
 			"\",\"itemCosts\":",
-			JsonMapper.ToJson(array),
+			JsonMapper.ToJson(itemCosts),
 			",\"device\":\"",
 			SystemInfo.deviceModel.ToString(),
 			"\",\"diamondNum\":\"",
 			LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond),
 			"\"}"
 		});
-		UnityEngine.Debug.Log("sendPlayLog:" + text);
+		UnityEngine.Debug.Log("sendPlayLog:" + log);
 		if (this.mJavaClass != null)
 		{
 			this.mJavaClass.CallStatic("addRechargeLogT", new object[]
 			{
-				text,
+				log,
 				string.Empty
 			});
 		}
@@ -120,15 +120,15 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		int num = 2;
-		if (this.logsFlag != null && this.logsFlag[num - 1] != 1)
+		int logId = 2;
+		if (this.logsFlag != null && this.logsFlag[logId - 1] != 1)
 		{
 			return;
 		}
-		string text = string.Concat(new object[]
+		string log = string.Concat(new object[]
 		{
 			"{\"logid\":\"",
-			num,
+			logId,
 			"\",\"itemId\":\"",
 			itemId,
 			"\",\"distance\":\"",
@@ -139,12 +139,12 @@ public class LogSender : MonoBehaviour
 			ItemManager.instance.GetCardTotalNum(),
 			"\"}"
 		});
-		UnityEngine.Debug.Log("sendCurrencyCostLog:" + text);
+		UnityEngine.Debug.Log("sendCurrencyCostLog:" + log);
 		if (this.mJavaClass != null)
 		{
 			this.mJavaClass.CallStatic("addRechargeLogT", new object[]
 			{
-				text,
+				log,
 				string.Empty
 			});
 		}
@@ -158,30 +158,30 @@ public class LogSender : MonoBehaviour
 		}
 		try
 		{
-			int num = 0;
+			int distance = 0;
 			if (RowingControl.instance != null && RowingControl.instance.playerFlags != null)
 			{
-				num = (int)RowingControl.instance.playerFlags.runDistance;
+				distance = (int)RowingControl.instance.playerFlags.runDistance;
 			}
-			int num2 = this.getChargeMoney(chargeId);
-			string text = string.Concat(new object[]
+			int money = this.getChargeMoney(chargeId);
+			string log = string.Concat(new object[]
 			{
 				"{\"logid\":\"3\",\"chargeId\":\"",
 				chargeId,
 				"\",\"distance\":\"",
-				num,
+				distance,
 				"\",\"cardNum\":\"",
 				ItemManager.instance.GetCardTotalNum(),
 				"\",\"money\":\"",
-				num2,
+				money,
 				"\"}"
 			});
-			UnityEngine.Debug.Log("sendChargeLog:" + text);
+			UnityEngine.Debug.Log("sendChargeLog:" + log);
 			if (this.mJavaClass != null)
 			{
 				this.mJavaClass.CallStatic("addRechargeLogT", new object[]
 				{
-					text,
+					log,
 					string.Empty
 				});
 			}
@@ -197,18 +197,18 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		int num = 4;
-		if (this.logsFlag != null && this.logsFlag[num - 1] != 1)
+		int logId = 4;
+		if (this.logsFlag != null && this.logsFlag[logId - 1] != 1)
 		{
 			return;
 		}
-		string text = "{\"logid\":\"" + num + "\",\"taskId\":\"" + taskId + "\"}";
-		UnityEngine.Debug.Log("sendTaskLog:" + text);
+		string log = "{\"logid\":\"" + logId + "\",\"taskId\":\"" + taskId + "\"}";
+		UnityEngine.Debug.Log("sendTaskLog:" + log);
 		if (this.mJavaClass != null)
 		{
 			this.mJavaClass.CallStatic("addRechargeLogT", new object[]
 			{
-				text,
+				log,
 				string.Empty
 			});
 		}
