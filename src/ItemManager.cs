@@ -57,11 +57,11 @@ public class ItemManager : MonoBehaviour
 	// 玩具卡片总数
 	public int GetCardTotalNum()
 	{
-		int num = 0;
+		int total = 0;
 		for (ItemID id = ItemID.ToyCard1; id <= ItemID.ToyCard4; id++)
 		{
-			num += GetItemById(id).quantity;
+			total += GetItemById(id).quantity;
 		}
-		return num;
+		return total;
 	}
 }
