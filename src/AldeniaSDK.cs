@@ -80,14 +80,14 @@ public class AldeniaSDK : MonoBehaviour
 		{
 			this.mJavaClass = new AndroidJavaClass("com.aldenia.gamecenter.sdk.offline.api.SdkAPI");
 			UnityEngine.Debug.Log("mJavaClass:" + this.mJavaClass);
-			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
 					UnityEngine.Debug.Log("initAPIT start");
 					this.mJavaClass.CallStatic("initAPIT", new object[]
 					{
-						androidJavaObject,
+						activity,
 						this.appId,
 						this.gameId,
 						this.type,
@@ -136,8 +136,8 @@ public class AldeniaSDK : MonoBehaviour
 			}
 			if (jsonData["dropList"].IsObject)
 			{
-				JsonData jsonData2 = jsonData["dropList"];
-				ItemDropMgr.instance.InitDropListTable(jsonData2);
+				JsonData dropList = jsonData["dropList"];
+				ItemDropMgr.instance.InitDropListTable(dropList);
 			}
 			if (jsonData["paymentConfirm"] + string.Empty == "0")
 			{
@@ -149,9 +149,9 @@ public class AldeniaSDK : MonoBehaviour
 			}
 			if (jsonData["charge"].IsArray)
 			{
-				JsonData jsonData3 = jsonData["charge"];
-				this.chargeType = int.Parse(jsonData3[0].ToString());
-				this.chargePercent = int.Parse(jsonData3[1].ToString());
+				JsonData charge = jsonData["charge"];
+				this.chargeType = int.Parse(charge[0].ToString());
+				this.chargePercent = int.Parse(charge[1].ToString());
 				UnityEngine.Debug.Log("chargeType:" + this.chargeType + "  chargePercent:" + this.chargePercent);
 			}
 			if (jsonData["showResurrectCloseBtn"] + string.Empty == "0")
@@ -344,9 +344,9 @@ public class AldeniaSDK : MonoBehaviour
 
 	public string getIs360Channel()
 	{
-		string text = this.mJavaClass.CallStatic<string>("getChannelId", new object[0]);
-		UnityEngine.Debug.Log("getIs360Channel:" + text);
-		if (text == "0000354")
+		string channelId = this.mJavaClass.CallStatic<string>("getChannelId", new object[0]);
+		UnityEngine.Debug.Log("getIs360Channel:" + channelId);
+		if (channelId == "0000354")
 		{
 			return "1";
 		}
