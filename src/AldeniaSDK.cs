@@ -373,27 +373,21 @@ public class AldeniaSDK : MonoBehaviour
 		{
 			return;
 		}
-		string text = "0";
+		string runStartTime = "0";
 		if (RowingControl.instance != null && RowingControl.instance.playerFlags != null)
 		{
-			text = RowingControl.instance.playerFlags.startTime;
+			runStartTime = RowingControl.instance.playerFlags.startTime;
 		}
-		string text2 = string.Concat(new object[]
-		{
-			"{\"score\":\"",
-			score,
-			"\",\"startTime\":\"",
-			text,
-			"\",\"nickname\":\"\",\"endTime\":\"",
-			DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-			"\"}"
-		});
-		UnityEngine.Debug.Log("uploadScore:" + text2);
+		string rankData = "{\"score\":\"" + score
+			+ "\",\"startTime\":\"" + runStartTime
+			+ "\",\"nickname\":\"\",\"endTime\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+			+ "\"}";
+		UnityEngine.Debug.Log("uploadScore:" + rankData);
 		if (this.mJavaClass != null)
 		{
 			this.mJavaClass.CallStatic("addRankDataT", new object[]
 			{
-				text2,
+				rankData,
 				string.Empty
 			});
 		}
@@ -475,29 +469,20 @@ public class AldeniaSDK : MonoBehaviour
 		}
 		if (jsonData["data"].IsArray)
 		{
-			string text = string.Empty;
+			string tip = string.Empty;
 			for (int i = 0; i < jsonData["data"].Count; i++)
 			{
-				string text2 = jsonData["data"][i] + string.Empty;
-				string[] array = text2.Split(new char[]
+				string reward = jsonData["data"][i] + string.Empty;
+				string[] rewardParts = reward.Split(new char[]
 				{
 					"_"[0]
 				});
-				string text3 = array[0];
-				Item itemById = ItemManager.instance.GetItemById(text3);
-				ItemManager.instance.AddItem(text3, int.Parse(array[1]));
-				string text4 = text;
-				text = string.Concat(new string[]
-				{
-					text4,
-					"恭喜你获得",
-					itemById.itemName,
-					"x",
-					array[1],
-					"\n"
-				});
+				string itemId = rewardParts[0];
+				Item itemById = ItemManager.instance.GetItemById(itemId);
+				ItemManager.instance.AddItem(itemId, int.Parse(rewardParts[1]));
+				tip += "恭喜你获得" + itemById.itemName + "x" + rewardParts[1] + "\n";
 			}
-			LTUIManager.instance.showAlertTip(text);
+			LTUIManager.instance.showAlertTip(tip);
 		}
 	}
 
@@ -580,7 +565,7 @@ public class AldeniaSDK : MonoBehaviour
 
 	public string getPlayerItemData()
 	{
-		string text = string.Empty;
+		string itemData = string.Empty;
 		foreach (string current in ItemManager.instance.ItemDic.Keys)
 		{
 			Item item = ItemManager.instance.ItemDic[current];
@@ -588,43 +573,19 @@ public class AldeniaSDK : MonoBehaviour
 			{
 				if (item.quantity > 0)
 				{
-					string text2 = text;
-					text = string.Concat(new object[]
-					{
-						text2,
-						item.itemId,
-						"_",
-						this.GetRoleLevel(item.itemId),
-						","
-					});
+					itemData += item.itemId + "_" + this.GetRoleLevel(item.itemId) + ",";
 				}
 				else
 				{
-					string text3 = text;
-					text = string.Concat(new object[]
-					{
-						text3,
-						item.itemId,
-						"_",
-						item.quantity,
-						","
-					});
+					itemData += item.itemId + "_" + item.quantity + ",";
 				}
 			}
 			else
 			{
-				string text4 = text;
-				text = string.Concat(new object[]
-				{
-					text4,
-					item.itemId,
-					"_",
-					item.quantity,
-					","
-				});
+				itemData += item.itemId + "_" + item.quantity + ",";
 			}
 		}
-		return text;
+		return itemData;
 	}
 
 	private bool IsRoleItem(string itemId)
