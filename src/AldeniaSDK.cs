@@ -590,15 +590,15 @@ public class AldeniaSDK : MonoBehaviour
 
 	private bool IsRoleItem(string itemId)
 	{
-		return int.Parse(itemId) >= 100 && int.Parse(itemId) <= 104;
+		return int.Parse(itemId) >= (int)ItemID.Role1 && int.Parse(itemId) <= (int)ItemID.Role5;
 	}
 
 	private int GetRoleLevel(string itemId)
 	{
-		int num = int.Parse(itemId) - 100;
+		int roleId = int.Parse(itemId) - (int)ItemID.Role1;
 		if (LTUIInterface.instance != null)
 		{
-			return LTUIInterface.instance.GetRoleLevel(num);
+			return LTUIInterface.instance.GetRoleLevel(roleId);
 		}
 		return -1;
 	}
