@@ -83,26 +83,15 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		string log = string.Concat(new object[]
-		{
-			"{\"logid\":\"",
-			logId,
-			"\",\"score\":\"",
-			score,
-			"\",\"distance\":\"",
-			distance,
-			"\",\"deadRoadName\":\"",
-			deadRoadName,
-			"\",\"revieveCount\":\"",
-			revieveCount,
-			"\",\"itemCosts\":",
-			JsonMapper.ToJson(itemCosts),
-			",\"device\":\"",
-			SystemInfo.deviceModel.ToString(),
-			"\",\"diamondNum\":\"",
-			LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond),
-			"\"}"
-		});
+		string log = "{\"logid\":\"" + logId
+			+ "\",\"score\":\"" + score
+			+ "\",\"distance\":\"" + distance
+			+ "\",\"deadRoadName\":\"" + deadRoadName
+			+ "\",\"revieveCount\":\"" + revieveCount
+			+ "\",\"itemCosts\":" + JsonMapper.ToJson(itemCosts)
+			+ ",\"device\":\"" + SystemInfo.deviceModel.ToString()
+			+ "\",\"diamondNum\":\"" + LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond)
+			+ "\"}";
 		UnityEngine.Debug.Log("sendPlayLog:" + log);
 		if (this.mJavaClass != null)
 		{
@@ -125,20 +114,12 @@ public class LogSender : MonoBehaviour
 		{
 			return;
 		}
-		string log = string.Concat(new object[]
-		{
-			"{\"logid\":\"",
-			logId,
-			"\",\"itemId\":\"",
-			itemId,
-			"\",\"distance\":\"",
-			distance,
-			"\",\"diamondNum\":\"",
-			LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond),
-			"\",\"cardNum\":\"",
-			ItemManager.instance.GetCardTotalNum(),
-			"\"}"
-		});
+		string log = "{\"logid\":\"" + logId
+			+ "\",\"itemId\":\"" + itemId
+			+ "\",\"distance\":\"" + distance
+			+ "\",\"diamondNum\":\"" + LTUIInterface.instance.GetPlayerCurrency(CurrencyType.Diamond)
+			+ "\",\"cardNum\":\"" + ItemManager.instance.GetCardTotalNum()
+			+ "\"}";
 		UnityEngine.Debug.Log("sendCurrencyCostLog:" + log);
 		if (this.mJavaClass != null)
 		{
@@ -164,18 +145,11 @@ public class LogSender : MonoBehaviour
 				distance = (int)RowingControl.instance.playerFlags.runDistance;
 			}
 			int money = this.getChargeMoney(chargeId);
-			string log = string.Concat(new object[]
-			{
-				"{\"logid\":\"3\",\"chargeId\":\"",
-				chargeId,
-				"\",\"distance\":\"",
-				distance,
-				"\",\"cardNum\":\"",
-				ItemManager.instance.GetCardTotalNum(),
-				"\",\"money\":\"",
-				money,
-				"\"}"
-			});
+			string log = "{\"logid\":\"3\",\"chargeId\":\"" + chargeId
+				+ "\",\"distance\":\"" + distance
+				+ "\",\"cardNum\":\"" + ItemManager.instance.GetCardTotalNum()
+				+ "\",\"money\":\"" + money
+				+ "\"}";
 			UnityEngine.Debug.Log("sendChargeLog:" + log);
 			if (this.mJavaClass != null)
 			{
