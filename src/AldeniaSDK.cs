@@ -558,9 +558,9 @@ public class AldeniaSDK : MonoBehaviour
 		jsonData["dayCharge"] = PaymentManager.instance.DayCharge.ToString();
 		jsonData["totalPrice"] = PaymentManager.instance.TotalCharge.ToString();
 		jsonData["linkType"] = linkType;
-		string text = jsonData.ToJson();
-		UnityEngine.Debug.Log("openOldRank:" + text);
-		return text;
+		string paramJson = jsonData.ToJson();
+		UnityEngine.Debug.Log("openOldRank:" + paramJson);
+		return paramJson;
 	}
 
 	public string getPlayerItemData()

@@ -80,9 +80,9 @@ public class RankManager : MonoBehaviour
     {
         // Compares against the stored value, not the highestScore field. Only a strictly greater
         // score is saved; an equal score returns false.
-        int x = int.Parse(MD5Code.Decode(PlayerPrefs.GetString("highestScore", MD5Code.Encode("0"))));
-        Debug.Log("SaveScore: highestScore:" + x + " new Score:" + score);
-        if (score > x)
+        int savedScore = int.Parse(MD5Code.Decode(PlayerPrefs.GetString("highestScore", MD5Code.Encode("0"))));
+        Debug.Log("SaveScore: highestScore:" + savedScore + " new Score:" + score);
+        if (score > savedScore)
         {
             Debug.Log("New Record: " + score);
             // The day is rewritten as well, so Read keeps this record for the rest of today.
@@ -99,9 +99,9 @@ public class RankManager : MonoBehaviour
     /// </summary>
     public bool SaveDistance(int dis)
     {
-        int x = int.Parse(MD5Code.Decode(PlayerPrefs.GetString("highestDistance", MD5Code.Encode("0"))));
-        Debug.Log("SaveDistance: highestDistance:" + x + " new Distance:" + dis);
-        if (dis > x)
+        int savedDistance = int.Parse(MD5Code.Decode(PlayerPrefs.GetString("highestDistance", MD5Code.Encode("0"))));
+        Debug.Log("SaveDistance: highestDistance:" + savedDistance + " new Distance:" + dis);
+        if (dis > savedDistance)
         {
             Debug.Log("New Record: " + dis);
             // Unlike SaveScore, this does not rewrite highestScoreDay.
