@@ -566,9 +566,9 @@ public class AldeniaSDK : MonoBehaviour
 	public string getPlayerItemData()
 	{
 		string itemData = string.Empty;
-		foreach (string current in ItemManager.instance.ItemDic.Keys)
+		foreach (string key in ItemManager.instance.ItemDic.Keys)
 		{
-			Item item = ItemManager.instance.ItemDic[current];
+			Item item = ItemManager.instance.ItemDic[key];
 			if (this.IsRoleItem(item.itemId))
 			{
 				if (item.quantity > 0)

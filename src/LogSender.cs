@@ -72,9 +72,9 @@ public class LogSender : MonoBehaviour
 		{
 			int index = 0;
 			itemCosts = new string[costItems.Count];
-			foreach (string current in costItems.Keys)
+			foreach (string key in costItems.Keys)
 			{
-				itemCosts[index] = costItems[current].itemId + "_" + costItems[current].quantity;
+				itemCosts[index] = costItems[key].itemId + "_" + costItems[key].quantity;
 				index++;
 			}
 		}
